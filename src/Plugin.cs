@@ -56,6 +56,8 @@ public class Plugin : BaseUnityPlugin
         TalkingCardKnight.Init();
         // Add Cards
         Cards.AddCards();
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Sigils.GiveDevour).TypeHandle);
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Sigils.InsectPower).TypeHandle);
         // Add Dialogue
         AddDialogue();
         // Encounters
@@ -176,7 +178,7 @@ public class Plugin : BaseUnityPlugin
 
     public static void CreatePack()
     {
-        PackInfo info = PackManager.GetPackInfo("bittyRegionsPack");
+        PackInfo info = PackManager.GetPackInfo(Cards.CardPrefixPack);
 
         info.Title = PluginName;
         info.SetTexture(Tools.LoadTexture("pack_hydra"));

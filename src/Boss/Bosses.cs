@@ -6,7 +6,6 @@ using DiskCardGame;
 using InscryptionAPI.Encounters;
 using InscryptionAPI.Masks;
 using InscryptionAPI.Card;
-using InscryptionAPI.Helpers.Extensions;
 using MonoMod.Utils;
 using NevernamedsSigils;
 using Pixelplacement;
@@ -160,7 +159,7 @@ namespace LanveNex
 
             private IEnumerator ForgeMetalSequence()
             {
-                int opponentCardNumber = BoardManager.Instance.OpponentSlotsCopy.Count();
+                int opponentCardNumber = BoardManager.Instance.GetOpponentCards().Count();
                 if (opponentCardNumber > 0)
                 {
                     LeshyAnimationController.Instance.SetEyesAnimated(true);
@@ -391,7 +390,7 @@ namespace LanveNex
 
             private IEnumerator ParasiteStealSequence()
             {
-                List<PlayableCard> parasitedCards = new List<PlayableCard>(BoardManager.Instance.GetPlayerCards().Where(x => x.HasAbility(Sigils.GiveSpiderInside.ability) || x.name == "dordeBex_Spiderling"));
+                List<PlayableCard> parasitedCards = new List<PlayableCard>(BoardManager.Instance.GetPlayerCards().Where(x => x.HasAbility(Sigils.GiveSpiderInside.ability) || x.Info.name == "dordeBex_Spiderling"));
                 if (parasitedCards.Count > 0)
                 {
                     yield return TextDisplayer.Instance.ShowUntilInput("<color=#32CD32>You may claim those are your cards...</color>");

@@ -368,7 +368,7 @@ namespace LanveNex
                 .SetTerrain()
                 .AddAppearances(TowerGlowAppearance)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_doomclock"), Tools.LoadTexture("portrait_doomclock_emission"))
-            .SetExtendedProperty("jallavan", 6);
+            .SetExtendedProperty("bitty_doomclock", 6);
             towerCard.temple = CardTemple.Nature;
             CardManager.Add(CardPrefix, towerCard);
 
@@ -475,7 +475,7 @@ namespace LanveNex
 
         public static List<CardInfo> GetAllTalkingCards()
         {
-            return ScriptableObjectLoader<CardInfo>.AllData.FindAll(x => x.name == "TalkingCoal" && DiskCardGame.ConceptProgressionTree.Tree.CardUnlocked(x));
+            return ScriptableObjectLoader<CardInfo>.AllData.FindAll(x => x.name == "dordeBex_TalkingCoal" && DiskCardGame.ConceptProgressionTree.Tree.CardUnlocked(x));
         }
         // Tweens
         #region Towers

@@ -1,4 +1,3 @@
-using InscryptionAPI.Ascension;
 using Pixelplacement;
 using Pixelplacement.TweenSystem;
 using System;
@@ -10,13 +9,10 @@ using System.Runtime.CompilerServices;
 using InscryptionAPI.Encounters;
 using InscryptionAPI.Card;
 using MergeSigils;
-using GBC;
 using HarmonyLib;
 using InscryptionAPI.Guid;
 using BepInEx.Bootstrap;
 using InscryptionAPI.Regions;
-using UnityEngine.Rendering;
-using InscryptionAPI.TalkingCards;
 
 namespace LanveNex
 {
@@ -57,31 +53,31 @@ namespace LanveNex
                 NormalCards.AddRange(Cards.GetAllMagmaCards());
                 NormalCards.RemoveAll((CardInfo x) => x.PowerLevel > 2);
 
-                CardInfo Rep2Sal = CardLoader.GetCardByName("bittyRegions_Salamander");
+                CardInfo Rep2Sal = CardLoader.GetCardByName("dordeBex_Salamander");
                 Rep2Sal.mods.Add(new CardModificationInfo(Ability.SplitStrike) { fromCardMerge = true });
 
                 List<List<EncounterBlueprintData.CardBlueprint>> BossCards = new List<List<EncounterBlueprintData.CardBlueprint>>()
                 {
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Turtle Rock"), minDifficulty = 9},
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Drake"), minDifficulty = 0, maxDifficulty = 8, difficultyReplace = true,  difficultyReq = 4, replacement = Rep2Sal},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Turtle Rock"), minDifficulty = 9},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Drake"), minDifficulty = 0, maxDifficulty = 8, difficultyReplace = true,  difficultyReq = 4, replacement = Rep2Sal},
                         new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("Mole"),difficultyReq = 14, difficultyReplace = true, replacement = CardLoader.GetCardByName("MoleMan")},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Drake"), minDifficulty = 9},
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Salamander"), maxDifficulty = 8, difficultyReplace = true,  difficultyReq = 4, replacement = Rep2Sal},
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Fire Flamingo"), minDifficulty = 11, randomReplaceChance = 33},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Drake"), minDifficulty = 9},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Salamander"), maxDifficulty = 8, difficultyReplace = true,  difficultyReq = 4, replacement = Rep2Sal},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Fire Flamingo"), minDifficulty = 11, randomReplaceChance = 33},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Salamander"), randomReplaceChance = 25},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Salamander"), randomReplaceChance = 25},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>(),
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Salamander"), randomReplaceChance = 25},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Salamander"), randomReplaceChance = 25},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>(),
                     new List<EncounterBlueprintData.CardBlueprint>(),
@@ -92,7 +88,6 @@ namespace LanveNex
 
                 var Area = EncounterHelper.BuildBlueprint("bit_TurtleRockJuggernaut", Tribe, Abilities, NormalMoleMan, 0, 20, NormalCards, BossCards);
                 EncounterManager.Add(Area);
-                EncounterHelper.GetRegionData(RegionName).AddEncounters(Area);
 
                 Tribe = new List<Tribe>() { DiskCardGame.Tribe.Reptile };
                 NormalCards = new List<CardInfo>() { CardLoader.GetCardByName("Adder"), CardLoader.GetCardByName("Skink"), CardLoader.GetCardByName("Rattler"), CardLoader.GetCardByName("Bullfrog") };
@@ -102,20 +97,20 @@ namespace LanveNex
                 {
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Drake")},
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Salamander"), minDifficulty = 8, difficultyReplace = true,  difficultyReq = 14, replacement = Rep2Sal},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Drake")},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Salamander"), minDifficulty = 8, difficultyReplace = true,  difficultyReq = 14, replacement = Rep2Sal},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Salamander"), randomReplaceChance = 25 , difficultyReplace = true,  difficultyReq = 8, replacement = Rep2Sal},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Salamander"), randomReplaceChance = 25 , difficultyReplace = true,  difficultyReq = 8, replacement = Rep2Sal},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Salamander"), randomReplaceChance = 25, minDifficulty = 4 , difficultyReplace = true,  difficultyReq = 8, replacement = CardLoader.GetCardByName("bittyRegions_Drake")},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Salamander"), randomReplaceChance = 25, minDifficulty = 4 , difficultyReplace = true,  difficultyReq = 8, replacement = CardLoader.GetCardByName("dordeBex_Drake")},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Salamander"), minDifficulty = 8, difficultyReplace = true,  difficultyReq = 14, replacement = CardLoader.GetCardByName("bittyRegions_Drake")},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Salamander"), minDifficulty = 8, difficultyReplace = true,  difficultyReq = 14, replacement = CardLoader.GetCardByName("dordeBex_Drake")},
                     },
 
                 };
@@ -124,7 +119,6 @@ namespace LanveNex
 
                 Area = EncounterHelper.BuildBlueprint("bit_DragonNest", Tribe, Abilities, NormalMoleMan, 0, 20, NormalCards, BossCards);
                 EncounterManager.Add(Area);
-                EncounterHelper.GetRegionData(RegionName).AddEncounters(Area);
 
                 Tribe = new List<Tribe>() { DiskCardGame.Tribe.Reptile };
                 NormalCards = new List<CardInfo>() { CardLoader.GetCardByName("Adder"), CardLoader.GetCardByName("Skink"), CardLoader.GetCardByName("Rattler"), CardLoader.GetCardByName("Bullfrog") };
@@ -134,19 +128,19 @@ namespace LanveNex
                 {
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Flaming Salmon")},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Flaming Salmon")},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Fire Flamingo"), randomReplaceChance = 25, difficultyReplace = true,  difficultyReq = 8, replacement = CardLoader.GetCardByName("bittyRegions_Flaming Salmon")},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Fire Flamingo"), randomReplaceChance = 25, difficultyReplace = true,  difficultyReq = 8, replacement = CardLoader.GetCardByName("dordeBex_Flaming Salmon")},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Fire Flamingo"), randomReplaceChance = 25, minDifficulty = 4 , difficultyReplace = true,  difficultyReq = 8, replacement = CardLoader.GetCardByName("bittyRegions_Flaming Salmon")},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Fire Flamingo"), randomReplaceChance = 25, minDifficulty = 4 , difficultyReplace = true,  difficultyReq = 8, replacement = CardLoader.GetCardByName("dordeBex_Flaming Salmon")},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Fire Flamingo"), minDifficulty = 8, difficultyReplace = true,  difficultyReq = 14, replacement = CardLoader.GetCardByName("bittyRegions_Flaming Salmon")},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Fire Flamingo"), minDifficulty = 8, difficultyReplace = true,  difficultyReq = 14, replacement = CardLoader.GetCardByName("dordeBex_Flaming Salmon")},
                     },
                 };
                 Abilities = new List<Ability>() { Ability.BluntStrike, Ability.Mycology, Ability.Sharp, Ability.AllStrike };
@@ -154,7 +148,6 @@ namespace LanveNex
 
                 Area = EncounterHelper.BuildBlueprint("bit_FireSalmonRun", Tribe, Abilities, NormalMoleMan, 0, 20, NormalCards, BossCards);
                 EncounterManager.Add(Area);
-                EncounterHelper.GetRegionData(RegionName).AddEncounters(Area);
             }
 
             public static void AddRegion()
@@ -175,7 +168,7 @@ namespace LanveNex
                     .AddDominantTribes(Tribe.Reptile)
                     .AddEncounters(EncounterHelper.GetBlueprintData("Reptiles"), EncounterHelper.GetBlueprintData("Skinks"))
                     .AddEncounters(EncounterHelper.GetBlueprintData("bit_TurtleRockJuggernaut"), EncounterHelper.GetBlueprintData("bit_FireSalmonRun"), EncounterHelper.GetBlueprintData("bit_DragonNest"))
-                    .AddTerrainCards("bittyRegions_Fire Tree", "bittyRegions_Coal Pile", "GoldNugget")
+                    .AddTerrainCards("dordeBex_Fire Tree", "dordeBex_Coal Pile", "GoldNugget")
                     .AddLikelyCards(Cards.GetNamesOfInfos(Cards.GetAllMagmaCards()))
                     ;
 
@@ -294,24 +287,24 @@ namespace LanveNex
                 {
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Giant Centipede"), minDifficulty = 9},
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Night Mare"), minDifficulty = 0, maxDifficulty = 8, difficultyReplace = true,  difficultyReq = 4, replacement = CardLoader.GetCardByName("bittyRegions_Wolf Spider")},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Giant Centipede"), minDifficulty = 9},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Night Mare"), minDifficulty = 0, maxDifficulty = 8, difficultyReplace = true,  difficultyReq = 4, replacement = CardLoader.GetCardByName("dordeBex_Wolf Spider")},
                         new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("Mole"),difficultyReq = 14, difficultyReplace = true, replacement = CardLoader.GetCardByName("MoleMan")},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Wolf Spider"), minDifficulty = 9},
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Parasitic Spider"), maxDifficulty = 8, difficultyReplace = true,  difficultyReq = 4, replacement = CardLoader.GetCardByName("bittyRegions_Night Mare")},
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Parasitic Spider"), minDifficulty = 11, randomReplaceChance = 33},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Wolf Spider"), minDifficulty = 9},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Parasitic Spider"), maxDifficulty = 8, difficultyReplace = true,  difficultyReq = 4, replacement = CardLoader.GetCardByName("dordeBex_Night Mare")},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Parasitic Spider"), minDifficulty = 11, randomReplaceChance = 33},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Parasitic Spider"), randomReplaceChance = 25},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Parasitic Spider"), randomReplaceChance = 25},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>(),
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Parasitic Spider"), randomReplaceChance = 25},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Parasitic Spider"), randomReplaceChance = 25},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>(),
                     new List<EncounterBlueprintData.CardBlueprint>(),
@@ -322,7 +315,6 @@ namespace LanveNex
 
                 var Area = EncounterHelper.BuildBlueprint("bit_GiantCentipedeJuggernaut", Tribe, Abilities, NormalMoleMan, 0, 20, NormalCards, BossCards);
                 EncounterManager.Add(Area);
-                EncounterHelper.GetRegionData(RegionName).AddEncounters(Area);
 
                 Tribe = new List<Tribe>() { NevernamedsSigils.NevernamedsTribes.Arachnid };
                 NormalCards = new List<CardInfo>() { CardLoader.GetCardByName("Maggots"), CardLoader.GetCardByName("Mantis"), CardLoader.GetCardByName("Bullfrog") };
@@ -332,20 +324,20 @@ namespace LanveNex
                 {
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Mother Spider")},
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Parasitic Spider"), minDifficulty = 8, difficultyReplace = true,  difficultyReq = 14, replacement = CardLoader.GetCardByName("bittyRegions_Wolf Spider")},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Mother Spider")},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Parasitic Spider"), minDifficulty = 8, difficultyReplace = true,  difficultyReq = 14, replacement = CardLoader.GetCardByName("dordeBex_Wolf Spider")},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Parasitic Spider"), randomReplaceChance = 25 , difficultyReplace = true,  difficultyReq = 8, replacement = CardLoader.GetCardByName("bittyRegions_Wolf Spider")},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Parasitic Spider"), randomReplaceChance = 25 , difficultyReplace = true,  difficultyReq = 8, replacement = CardLoader.GetCardByName("dordeBex_Wolf Spider")},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Parasitic Spider"), randomReplaceChance = 25, minDifficulty = 4 , difficultyReplace = true,  difficultyReq = 8, replacement = CardLoader.GetCardByName("bittyRegions_Mother Spider")},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Parasitic Spider"), randomReplaceChance = 25, minDifficulty = 4 , difficultyReplace = true,  difficultyReq = 8, replacement = CardLoader.GetCardByName("dordeBex_Mother Spider")},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("bittyRegions_Parasitic Spider"), minDifficulty = 8, difficultyReplace = true,  difficultyReq = 14, replacement = CardLoader.GetCardByName("bittyRegions_Mother Spider")},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Parasitic Spider"), minDifficulty = 8, difficultyReplace = true,  difficultyReq = 14, replacement = CardLoader.GetCardByName("dordeBex_Mother Spider")},
                     },
 
                 };
@@ -354,7 +346,6 @@ namespace LanveNex
 
                 Area = EncounterHelper.BuildBlueprint("bit_SpiderNest", Tribe, Abilities, NormalMoleMan, 0, 20, NormalCards, BossCards);
                 EncounterManager.Add(Area);
-                EncounterHelper.GetRegionData(RegionName).AddEncounters(Area);
             }
 
             public static void AddRegion()
@@ -369,7 +360,7 @@ namespace LanveNex
                     .AddBosses(Plugin.SpiderBoss)
                     .AddDominantTribes(Tribe.Insect)
                     .AddEncounters(EncounterHelper.GetBlueprintData("AntSwarm"), EncounterHelper.GetBlueprintData("bit_GiantCentipedeJuggernaut"), EncounterHelper.GetBlueprintData("bit_SpiderNest"))
-                    .AddTerrainCards("bittyRegions_Egg Sack", "bittyRegions_Pillar", "Boulder")
+                    .AddTerrainCards("dordeBex_Egg Sack", "dordeBex_Pillar", "Boulder")
                     .AddLikelyCards(Cards.GetNamesOfInfos(Cards.GetAllInfestedCards()))
                     ;
 

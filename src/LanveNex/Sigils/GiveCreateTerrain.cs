@@ -39,7 +39,7 @@ namespace LanveNex
                 {
                     List<CardInfo> CardPool = ScriptableObjectLoader<CardInfo>.AllData.FindAll(x => x.HasTrait(Trait.Terrain)
                                             && x.temple == CardTemple.Nature);
-                    CardPool.RemoveAll(x => x.name == "Doom Clock" || x.Attack >= 1);
+                    CardPool.RemoveAll(x => x.name == "dordeBex_Doom Clock" || x.Attack >= 1);
 
                     CardInfo card = CardLoader.Clone(CardPool[SeededRandom.Range(0, CardPool.Count, GetRandomSeed())]);
 

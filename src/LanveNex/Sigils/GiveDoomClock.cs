@@ -8,7 +8,7 @@ namespace LanveNex
 {
     internal partial class Sigils
     {
-        public abstract class GiveDoomClock : AbilityBehaviour
+        public class GiveDoomClock : AbilityBehaviour
         {
             public static Ability ability;
             public override Ability Ability => ability;

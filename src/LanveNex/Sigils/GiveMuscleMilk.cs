@@ -29,7 +29,7 @@ namespace LanveNex
                 mergeCard.AddTemporaryMod(new CardModificationInfo()
                 {
                     attackAdjustment = 1,
-                    healthAdjustment = 1,
+                    healthAdjustment = -1,
                 });
 
                 yield return LearnAbility(0.5f);

@@ -1,11 +1,8 @@
 using DiskCardGame;
-using GBC;
 using HarmonyLib;
 using InscryptionAPI.Card;
-using InscryptionAPI.Dialogue;
 using InscryptionAPI.Guid;
 using InscryptionAPI.Helpers;
-using Sirenix.Utilities;
 using System.Collections.Generic;
 using TalkingCardUtility;
 using UnityEngine;

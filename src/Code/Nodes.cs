@@ -1,0 +1,9 @@
+namespace LanveNex
+{
+    public static class Nodes
+    {
+        public static void AddNodes()
+        {
+        }
+    }
+}
