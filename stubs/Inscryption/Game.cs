@@ -25,7 +25,7 @@ namespace DiskCardGame
         public static void NewBattle()
         {
             GameObject game = new GameObject("Game");
-            foreach (Type type in new[] { typeof(GameColors), typeof(BoardManager), typeof(PlayerHand), typeof(CardSpawner), typeof(CardDrawPiles3D), typeof(ResourcesManager), typeof(LifeManager), typeof(Scales), typeof(ViewManager), typeof(TurnManager), typeof(CombatPhaseManager), typeof(TextDisplayer), typeof(AudioController), typeof(LeshyAnimationController), typeof(OpponentAnimationController), typeof(ExplorableAreaManager), typeof(TableVisualEffectsManager), typeof(PaperGameMap) })
+            foreach (Type type in new[] { typeof(GameColors), typeof(BoardManager), typeof(PlayerHand), typeof(CardSpawner), typeof(CardDrawPiles3D), typeof(ResourcesManager), typeof(LifeManager), typeof(Scales), typeof(ViewManager), typeof(TurnManager), typeof(CombatPhaseManager), typeof(TextDisplayer), typeof(AudioController), typeof(LeshyAnimationController), typeof(OpponentAnimationController), typeof(ExplorableAreaManager), typeof(TableVisualEffectsManager), typeof(PaperGameMap), typeof(SpecialNodeHandler) })
             {
                 game.AddComponent(type);
             }

@@ -1,7 +1,10 @@
-// Stand-in for the game's map: regions, their scenery, and the map's region sequence (no map is generated or drawn).
+// Stand-in for the game's map: regions, their scenery, the map's region sequence, and the special nodes the host
+// visits with their card choice (no map is generated or drawn).
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using InscryptionAPI.Nodes;
 using UnityEngine;
 
 namespace DiskCardGame
@@ -65,6 +68,46 @@ namespace DiskCardGame
         {
             RunState.Run.regionTier++;
             yield break;
+        }
+    }
+
+    public class SpecialNodeData : NodeData
+    {
+    }
+
+    // The game's card choice: it holds the cards offered; the player's pick is the one at PickIndex (set by the host).
+    public class CardSingleChoicesSequencer : ManagedBehaviour
+    {
+        public int PickIndex;
+
+        public List<CardInfo> Choices { get; } = new List<CardInfo>();
+
+        public IEnumerator ChooseCard(List<CardInfo> choices, Action<CardInfo> cardChosenCallback)
+        {
+            Choices.Clear();
+            Choices.AddRange(choices);
+            cardChosenCallback(choices[PickIndex]);
+            yield break;
+        }
+    }
+
+    public class SpecialNodeHandler : Singleton<SpecialNodeHandler>
+    {
+        public CardSingleChoicesSequencer cardChoiceSequencer;
+
+        private void Awake()
+        {
+            cardChoiceSequencer = gameObject.AddComponent<CardSingleChoicesSequencer>();
+        }
+
+        // Visiting a node: a custom node (InscryptionAPI's) runs the sequence registered for it.
+        public IEnumerator StartSpecialNodeSequence(SpecialNodeData nodeData)
+        {
+            if (nodeData is CustomSpecialNodeData custom)
+            {
+                NodeSequencer sequencer = (NodeSequencer)gameObject.AddComponent(custom.Node.nodeSequencerType);
+                yield return sequencer.DoCustomSequence(custom);
+            }
         }
     }
 }
