@@ -54,8 +54,6 @@ namespace DiskCardGame
         public List<AudioClip> Loops = new List<AudioClip>();
 
         public AudioClip CurrentLoop { get; private set; }
-        public float LoopVolume { get; private set; } = 1f;
-        public List<string> PlayedSounds { get; } = new List<string>();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public AudioClip GetAudioClip(string soundId)
@@ -82,17 +80,14 @@ namespace DiskCardGame
 
         public void SetLoopVolume(float volume, float duration, FadeType fadeType = FadeType.LINEAR_TO_TARGET, bool resetVolumeAfter = false)
         {
-            LoopVolume = volume;
         }
 
         public void FadeOutLoop(float fadeTime, params int[] sourceIndices)
         {
-            LoopVolume = 0f;
         }
 
         public void PlaySound3D(string soundId, MixerGroup mixerGroup, Vector3 position, float volume = 1f, float skipToTime = 0f, AudioParams.Pitch pitch = null, AudioParams.Repetition repetition = null, AudioParams.Randomization randomization = null, AudioParams.Distortion distortion = null, bool looping = false)
         {
-            PlayedSounds.Add(soundId);
         }
     }
 }

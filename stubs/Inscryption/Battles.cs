@@ -49,7 +49,6 @@ namespace DiskCardGame
     {
         public class StartCondition
         {
-            public CardInfo[] cardsInPlayerSlots = new CardInfo[4];
             public CardInfo[] cardsInOpponentSlots = new CardInfo[4];
         }
 
@@ -261,30 +260,23 @@ namespace DiskCardGame
     {
     }
 
+    // The arm's animations do nothing here.
     public class LeshyArm
     {
-        public string Animation { get; private set; }
-        public string Trigger { get; private set; }
-        public Vector3 Offset { get; private set; }
-
         public void PlayAnimation(string animation)
         {
-            Animation = animation;
         }
 
         public void SetTrigger(string trigger)
         {
-            Trigger = trigger;
         }
 
         public void OffsetPosition(Vector3 offset, float duration)
         {
-            Offset = offset;
         }
 
         public void ResetPosition(float duration, bool immediate)
         {
-            Offset = default;
         }
     }
 
@@ -301,8 +293,6 @@ namespace DiskCardGame
         }
 
         public Mask CurrentMask { get; private set; }
-        public Color? HairColor { get; private set; }
-        public bool EyesAnimated { get; private set; }
         public LeshyArm RightArm { get; } = new LeshyArm();
 
         public void PutOnMask(Mask mask, bool immediate)
@@ -312,32 +302,25 @@ namespace DiskCardGame
 
         public void SetEyesAnimated(bool animated)
         {
-            EyesAnimated = animated;
         }
 
         public void SetHairColor(Color color)
         {
-            HairColor = color;
         }
 
         public void ResetHairColor()
         {
-            HairColor = null;
         }
     }
 
     public class OpponentAnimationController : Singleton<OpponentAnimationController>
     {
-        public float HeadTilt { get; private set; }
-
         public void SetHeadTilt(float tilt, float speed, float delay)
         {
-            HeadTilt = tilt;
         }
 
         public void ResetHeadTilt(float speed)
         {
-            HeadTilt = 0f;
         }
     }
 

@@ -58,8 +58,6 @@ namespace DiskCardGame
         public List<CardModificationInfo> Mods => mods;
         public int Attack => baseAttack + mods.Sum(x => x.attackAdjustment);
         public int Health => baseHealth + mods.Sum(x => x.healthAdjustment);
-        public int BloodCost => cost;
-        public int BonesCost => bonesCost;
         public int CostTier => cost + (bonesCost + 2) / 3;
 
         public List<Ability> Abilities
@@ -288,11 +286,10 @@ namespace DiskCardGame
         public CardRenderInfo RenderInfo => renderInfo;
         public RenderStatsLayer StatsLayer { get; } = new RenderStatsLayer();
         public CardAnimationController Anim { get; } = new CardAnimationController();
-        public int TimesRendered { get; private set; }
 
+        // Rendering does nothing here.
         public void RenderCard()
         {
-            TimesRendered++;
         }
     }
 

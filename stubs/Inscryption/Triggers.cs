@@ -10,29 +10,76 @@ namespace DiskCardGame
     public abstract class TriggerReceiver : ManagedBehaviour
     {
         public virtual bool RespondsToResolveOnBoard() => false;
-        public virtual IEnumerator OnResolveOnBoard() { yield break; }
+        public virtual IEnumerator OnResolveOnBoard()
+        {
+            yield break;
+        }
+
         public virtual bool RespondsToPlayFromHand() => false;
-        public virtual IEnumerator OnPlayFromHand() { yield break; }
+        public virtual IEnumerator OnPlayFromHand()
+        {
+            yield break;
+        }
+
         public virtual bool RespondsToDrawn() => false;
-        public virtual IEnumerator OnDrawn() { yield break; }
+        public virtual IEnumerator OnDrawn()
+        {
+            yield break;
+        }
+
         public virtual bool RespondsToOtherCardDrawn(PlayableCard card) => false;
-        public virtual IEnumerator OnOtherCardDrawn(PlayableCard card) { yield break; }
+        public virtual IEnumerator OnOtherCardDrawn(PlayableCard card)
+        {
+            yield break;
+        }
+
         public virtual bool RespondsToPreDeathAnimation(bool wasSacrifice) => false;
-        public virtual IEnumerator OnPreDeathAnimation(bool wasSacrifice) { yield break; }
+        public virtual IEnumerator OnPreDeathAnimation(bool wasSacrifice)
+        {
+            yield break;
+        }
+
         public virtual bool RespondsToDie(bool wasSacrifice, PlayableCard killer) => false;
-        public virtual IEnumerator OnDie(bool wasSacrifice, PlayableCard killer) { yield break; }
+        public virtual IEnumerator OnDie(bool wasSacrifice, PlayableCard killer)
+        {
+            yield break;
+        }
+
         public virtual bool RespondsToTakeDamage(PlayableCard source) => false;
-        public virtual IEnumerator OnTakeDamage(PlayableCard source) { yield break; }
+        public virtual IEnumerator OnTakeDamage(PlayableCard source)
+        {
+            yield break;
+        }
+
         public virtual bool RespondsToDealDamage(int amount, PlayableCard target) => false;
-        public virtual IEnumerator OnDealDamage(int amount, PlayableCard target) { yield break; }
+        public virtual IEnumerator OnDealDamage(int amount, PlayableCard target)
+        {
+            yield break;
+        }
+
         public virtual bool RespondsToCardGettingAttacked(PlayableCard card) => false;
-        public virtual IEnumerator OnCardGettingAttacked(PlayableCard card) { yield break; }
+        public virtual IEnumerator OnCardGettingAttacked(PlayableCard card)
+        {
+            yield break;
+        }
+
         public virtual bool RespondsToAttackEnded() => false;
-        public virtual IEnumerator OnAttackEnded() { yield break; }
+        public virtual IEnumerator OnAttackEnded()
+        {
+            yield break;
+        }
+
         public virtual bool RespondsToUpkeep(bool playerUpkeep) => false;
-        public virtual IEnumerator OnUpkeep(bool playerUpkeep) { yield break; }
+        public virtual IEnumerator OnUpkeep(bool playerUpkeep)
+        {
+            yield break;
+        }
+
         public virtual bool RespondsToTurnEnd(bool playerTurnEnd) => false;
-        public virtual IEnumerator OnTurnEnd(bool playerTurnEnd) { yield break; }
+        public virtual IEnumerator OnTurnEnd(bool playerTurnEnd)
+        {
+            yield break;
+        }
     }
 
     public static class GlobalTriggerHandler

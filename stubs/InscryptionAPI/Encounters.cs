@@ -95,19 +95,88 @@ namespace InscryptionAPI.Regions
 
     public static class RegionExtensions
     {
-        public static RegionData SetBoardColor(this RegionData region, Color color) { region.boardLightColor = color; return region; }
-        public static RegionData SetCardsColor(this RegionData region, Color color) { region.cardsLightColor = color; return region; }
-        public static RegionData SetMapAlbedo(this RegionData region, Texture2D albedo) { region.mapAlbedo = albedo; return region; }
-        public static RegionData SetMapEmission(this RegionData region, Texture2D emission) { region.mapEmission = emission; return region; }
-        public static RegionData SetMapEmissionColor(this RegionData region, Color color) { region.mapEmissionColor = color; return region; }
-        public static RegionData SetAmbientLoopId(this RegionData region, string loopId) { region.ambientLoopId = loopId; return region; }
-        public static RegionData SetFogAlpha(this RegionData region, float alpha) { region.fogAlpha = alpha; return region; }
-        public static RegionData SetFogEnabled(this RegionData region, bool enabled) { region.fogEnabled = enabled; return region; }
-        public static RegionData SetDustParticlesEnabled(this RegionData region, bool enabled) { region.dustParticlesEnabled = enabled; return region; }
-        public static RegionData AddBosses(this RegionData region, params Opponent.Type[] bosses) { region.bosses.AddRange(bosses); return region; }
-        public static RegionData AddDominantTribes(this RegionData region, params Tribe[] tribes) { region.dominantTribes.AddRange(tribes); return region; }
-        public static RegionData AddEncounters(this RegionData region, params EncounterBlueprintData[] encounters) { region.encounters.AddRange(encounters); return region; }
-        public static RegionData AddTerrainCards(this RegionData region, params string[] cards) { region.terrainCards.AddRange(cards.Select(CardLoader.GetCardByName)); return region; }
-        public static RegionData AddLikelyCards(this RegionData region, params string[] cards) { region.likelyCards.AddRange(cards.Select(CardLoader.GetCardByName)); return region; }
+        public static RegionData SetBoardColor(this RegionData region, Color color)
+        {
+            region.boardLightColor = color;
+            return region;
+        }
+
+        public static RegionData SetCardsColor(this RegionData region, Color color)
+        {
+            region.cardsLightColor = color;
+            return region;
+        }
+
+        public static RegionData SetMapAlbedo(this RegionData region, Texture2D albedo)
+        {
+            region.mapAlbedo = albedo;
+            return region;
+        }
+
+        public static RegionData SetMapEmission(this RegionData region, Texture2D emission)
+        {
+            region.mapEmission = emission;
+            return region;
+        }
+
+        public static RegionData SetMapEmissionColor(this RegionData region, Color color)
+        {
+            region.mapEmissionColor = color;
+            return region;
+        }
+
+        public static RegionData SetAmbientLoopId(this RegionData region, string loopId)
+        {
+            region.ambientLoopId = loopId;
+            return region;
+        }
+
+        public static RegionData SetFogAlpha(this RegionData region, float alpha)
+        {
+            region.fogAlpha = alpha;
+            return region;
+        }
+
+        public static RegionData SetFogEnabled(this RegionData region, bool enabled)
+        {
+            region.fogEnabled = enabled;
+            return region;
+        }
+
+        public static RegionData SetDustParticlesEnabled(this RegionData region, bool enabled)
+        {
+            region.dustParticlesEnabled = enabled;
+            return region;
+        }
+
+        public static RegionData AddBosses(this RegionData region, params Opponent.Type[] bosses)
+        {
+            region.bosses.AddRange(bosses);
+            return region;
+        }
+
+        public static RegionData AddDominantTribes(this RegionData region, params Tribe[] tribes)
+        {
+            region.dominantTribes.AddRange(tribes);
+            return region;
+        }
+
+        public static RegionData AddEncounters(this RegionData region, params EncounterBlueprintData[] encounters)
+        {
+            region.encounters.AddRange(encounters);
+            return region;
+        }
+
+        public static RegionData AddTerrainCards(this RegionData region, params string[] cards)
+        {
+            region.terrainCards.AddRange(cards.Select(CardLoader.GetCardByName));
+            return region;
+        }
+
+        public static RegionData AddLikelyCards(this RegionData region, params string[] cards)
+        {
+            region.likelyCards.AddRange(cards.Select(CardLoader.GetCardByName));
+            return region;
+        }
     }
 }

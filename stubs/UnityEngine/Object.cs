@@ -47,7 +47,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled = true;
     }
 
     public class Coroutine : YieldInstruction
