@@ -88,6 +88,7 @@ namespace DiskCardGame
 
         public void PlaySound3D(string soundId, MixerGroup mixerGroup, Vector3 position, float volume = 1f, float skipToTime = 0f, AudioParams.Pitch pitch = null, AudioParams.Repetition repetition = null, AudioParams.Randomization randomization = null, AudioParams.Distortion distortion = null, bool looping = false)
         {
+            GetAudioClip(soundId);
         }
     }
 }
