@@ -79,11 +79,6 @@ namespace InscryptionAPI.Items
             Bundle = bundle;
             AssetName = assetName;
         }
-
-        public T Get<T>() where T : UnityEngine.Object
-        {
-            return Bundle.LoadAsset<T>(AssetName);
-        }
     }
 }
 
