@@ -26,6 +26,7 @@ namespace LanveNex.Tests
         [Fact]
         public void RegionCardPickOffersMagmaCardsInTheLavaFlowAndGameCardsInTheForest()
         {
+            TestHost.NewBattle();
             List<CardInfo> magma = VisitCardPick(RegionManager.NewRegions.Find(x => x.Region.name == "Magma_bitty").Region);
             Assert.All(magma, x => Assert.Equal(Cards.magmaId, x.GetExtendedPropertyAsInt("telrorex")));
             Assert.Equal(new[] { "RegionCardPick_bitty" }, TextDisplayer.Instance.PlayedEvents);
