@@ -100,6 +100,15 @@ namespace LanveNex.Tests
             Assert.Equal((1, 3), (mole.Attack, mole.Health));
             Assert.Equal((2, 1), (skink.Attack, skink.Health));
             Assert.False(skink.Dead);
+
+            // Two facing Night Mares, the attacker wounded: the one killed kills the other, whose growth ends there.
+            TestHost.NewBattle();
+            PlayableCard mine = TestHost.Place("dordeBex_Night Mare", 0);
+            PlayableCard theirs = TestHost.Place("dordeBex_Night Mare", 0, false);
+            TestHost.Run(mine.TakeDamage(1, null));
+            TestHost.Run(CombatPhaseManager.Instance.SlotAttackSlot(Player(0), Opponent(0)));
+            Assert.True(mine.Dead && theirs.Dead);
+            Assert.Empty(BoardManager.Instance.CardsOnBoard);
         }
 
         [Fact]
@@ -161,7 +170,7 @@ namespace LanveNex.Tests
         }
 
         [Fact]
-        public void ParasiticBiteSparesAnUncuttableCardItDoesNotHurt()
+        public void ParasiticBiteSparesAnUncuttableCard()
         {
             TestHost.NewBattle();
             PlayableCard spider = TestHost.Place("dordeBex_Parasitic Spider", 0);
@@ -169,7 +178,7 @@ namespace LanveNex.Tests
             info.traits.Add(Trait.Uncuttable);
             TestHost.Run(BoardManager.Instance.CreateCardInSlot(info, Opponent(0)));
 
-            TestHost.Run(Opponent(0).Card.TakeDamage(0, spider));
+            TestHost.Run(Opponent(0).Card.TakeDamage(1, spider));
 
             Assert.True(Opponent(0).Card.HasAbility(Ability.Reach));
             Assert.Empty(Opponent(0).Card.TemporaryMods);

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DiskCardGame;
 using InscryptionAPI.Card;
-using InscryptionMod.Abilities;
 using Xunit;
 
 namespace LanveNex.Tests
@@ -131,13 +130,26 @@ namespace LanveNex.Tests
             TestHost.Place("Mole", 1);
             PlayableCard crab = ToHand("dordeBexPack_Hermit Crab");
             crab.AddTemporaryMod(new CardModificationInfo(Ability.Sharp));
-            TestHost.Run(PlaceAboveKillSelf.PlaceAbove(crab, Mine(1)));
+            TestHost.Run(PlayerHand.Instance.PlayCardOnSlot(crab, Mine(1)));
             Assert.Contains(crab, PlayerHand.Instance.CardsInHand);
-            TestHost.Run(PlaceAboveKillSelf.PlaceAbove(crab, Mine(0)));
+            TestHost.Run(PlayerHand.Instance.PlayCardOnSlot(crab, Mine(0)));
             Assert.Equal((1, 7), (boulder.Attack, boulder.Health));
             Assert.Equal(new[] { Ability.Sharp }, boulder.Abilities);
             Assert.True(crab.Dead);
+            Assert.Same(boulder, Mine(0).Card);
             Assert.Empty(PlayerHand.Instance.CardsInHand);
+        }
+
+        [Fact]
+        public void APlainCardIsNotPlayedOntoATakenSpace()
+        {
+            TestHost.NewBattle();
+            PlayableCard boulder = TestHost.Place("Boulder", 0);
+            PlayableCard squirrel = ToHand("Squirrel");
+            TestHost.Run(PlayerHand.Instance.PlayCardOnSlot(squirrel, Mine(0)));
+            Assert.Same(boulder, Mine(0).Card);
+            Assert.Same(squirrel, Assert.Single(PlayerHand.Instance.CardsInHand));
+            Assert.False(boulder.Dead || squirrel.Dead);
         }
 
         [Fact]
@@ -145,8 +157,9 @@ namespace LanveNex.Tests
         {
             TestHost.NewBattle();
             PlayableCard mole = TestHost.Place("Mole", 0);
-            TestHost.Run(PlaceAboveKillSelf.PlaceAbove(ToHand("dordeBex_Mus-Elk Mage"), Mine(0)));
+            TestHost.Run(PlayerHand.Instance.PlayCardOnSlot(ToHand("dordeBex_Mus-Elk Mage"), Mine(0)));
             Assert.Equal((1, 3), (mole.Attack, mole.Health));
+            Assert.Same(mole, Mine(0).Card);
         }
 
         [Fact]

@@ -48,6 +48,17 @@ namespace LanveNex.Tests
             Assert.Equal("Skink", drawn.Info.name);
             Assert.True(drawn.HasAbility(BittysSigils.Sigils.GiveFleeting.ability));
             Assert.Equal(0, CardDrawPiles3D.Instance.Deck.CardsInDeck);
+
+            // Fleeting: discarded at the end of the player's turn (the Fire Ant hears it), kept beside a Discard Shield.
+            TestHost.Place("dordeBex_Fire Ant", 1);
+            TestHost.Run(TurnManager.Instance.DoTurnEnd(true));
+            Assert.Equal(new[] { "dordeBex_Fire Ant" }, HandNames);
+
+            TestHost.Place("dordeBex_Knight", 2);
+            CardDrawPiles3D.Instance.Deck.AddCard(CardLoader.GetCardByName("Skink"));
+            TestHost.Run(TurnManager.Instance.DoUpkeepPhase(true));
+            TestHost.Run(TurnManager.Instance.DoTurnEnd(true));
+            Assert.Equal(new[] { "dordeBex_Fire Ant", "Skink" }, HandNames);
         }
 
         [Fact]

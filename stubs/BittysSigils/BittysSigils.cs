@@ -6,6 +6,7 @@ using BepInEx;
 using BittysSigils.Triggers;
 using DiskCardGame;
 using InscryptionAPI.Card;
+using InscryptionAPI.Triggers;
 
 namespace BittysSigils
 {
@@ -95,7 +96,7 @@ namespace BittysSigils.Sigils
         }
     }
 
-    public class GiveFleeting : SigilEffectsBase
+    public class GiveFleeting : SigilEffectsBase, IOnTurnEndInHand
     {
         public static Ability ability;
         public override Ability Ability => ability;
@@ -104,6 +105,16 @@ namespace BittysSigils.Sigils
         {
             ability = AbilityManager.New("calnerio.inscryption.sigils", "Fleeting", "When [creature] is in your hand at the end of your turn, it is discarded.", typeof(GiveFleeting), null).ability;
         }
+
+        public bool RespondsToTurnEndInHand(bool playerTurn)
+        {
+            return playerTurn && PlayerHand.Instance.CardsInHand.Contains(Card);
+        }
+
+        public IEnumerator OnTurnEndInHand(bool playerTurn)
+        {
+            yield return DiscardCard(Card);
+        }
     }
 
     public class GiveFleetingDraw : SigilEffectsBase
@@ -111,20 +122,64 @@ namespace BittysSigils.Sigils
         public static Ability ability;
         public override Ability Ability => ability;
 
+        protected override Ability DrawAbility => GiveFleeting.ability;
+
         static GiveFleetingDraw()
         {
             ability = AbilityManager.New("calnerio.inscryption.sigils", "Fleeting Draw", "When [creature] is played, draw a card with Fleeting.", typeof(GiveFleetingDraw), null).ability;
+        }
+
+        public override bool RespondsToResolveOnBoard()
+        {
+            return !Card.OpponentCard;
+        }
+
+        public override IEnumerator OnResolveOnBoard()
+        {
+            yield return DrawCard(true);
         }
     }
 
     public class GiveStrafeJump : SigilEffectsBase
     {
+        private bool movingLeft;
+
         public static Ability ability;
         public override Ability Ability => ability;
 
         static GiveStrafeJump()
         {
             ability = AbilityManager.New("calnerio.inscryption.sigils", "Strafe Jump", "At the end of the owner's turn, [creature] will jump in the direction inscribed in the sigil.", typeof(GiveStrafeJump), null).ability;
+        }
+
+        public override bool RespondsToTurnEnd(bool playerTurnEnd)
+        {
+            return Card.OpponentCard != playerTurnEnd;
+        }
+
+        // Jumps over the cards in the way to the nearest open space; with none that way, it turns back.
+        public override IEnumerator OnTurnEnd(bool playerTurnEnd)
+        {
+            CardSlot destination = NearestOpenSlot(movingLeft);
+            if (destination == null)
+            {
+                movingLeft = !movingLeft;
+                destination = NearestOpenSlot(movingLeft);
+            }
+            if (destination != null)
+            {
+                yield return BoardManager.Instance.AssignCardToSlot(Card, destination);
+            }
+        }
+
+        private CardSlot NearestOpenSlot(bool left)
+        {
+            CardSlot slot = BoardManager.Instance.GetAdjacent(Card.Slot, left);
+            while (slot != null && slot.Card != null)
+            {
+                slot = BoardManager.Instance.GetAdjacent(slot, left);
+            }
+            return slot;
         }
     }
 }

@@ -142,6 +142,7 @@ namespace DiskCardGame
             cardsInHand.Remove(card);
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public IEnumerator PlayCardOnSlot(PlayableCard card, CardSlot slot)
         {
             RemoveCardFromHand(card);
@@ -335,13 +336,14 @@ namespace DiskCardGame
 
     public class CombatPhaseManager : Singleton<CombatPhaseManager>
     {
-        // The target's behaviours hear CardGettingAttacked, the target takes the attacker's power, the attacker hears AttackEnded.
+        // The cards on the board hear CardGettingAttacked, the target takes the attacker's power, the attacker hears AttackEnded.
         public IEnumerator SlotAttackSlot(CardSlot attackingSlot, CardSlot opposingSlot)
         {
             PlayableCard attacker = attackingSlot.Card;
             if (opposingSlot.Card != null)
             {
-                yield return GlobalTriggerHandler.Trigger<TriggerReceiver>(new[] { opposingSlot.Card }, x => x.RespondsToCardGettingAttacked(opposingSlot.Card), x => x.OnCardGettingAttacked(opposingSlot.Card));
+                PlayableCard target = opposingSlot.Card;
+                yield return GlobalTriggerHandler.Trigger<TriggerReceiver>(BoardManager.Instance.CardsOnBoard, x => x.RespondsToCardGettingAttacked(target), x => x.OnCardGettingAttacked(target));
                 if (opposingSlot.Card != null)
                 {
                     yield return opposingSlot.Card.TakeDamage(attacker.Attack, attacker);

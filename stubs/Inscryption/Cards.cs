@@ -318,7 +318,7 @@ namespace DiskCardGame
             get
             {
                 VariableStatBehaviour variableStat = GetComponent<VariableStatBehaviour>();
-                int attack = variableStat != null && StatIconManager.AllStatIcons.Exists(x => x.Info.iconType == variableStat.IconType && x.Info.appliesToAttack)
+                int attack = variableStat != null && slot != null && StatIconManager.AllStatIcons.Exists(x => x.Info.iconType == variableStat.IconType && x.Info.appliesToAttack)
                     ? variableStat.GetStatValues()[0] : Info.Attack;
                 return Math.Max(0, attack + TemporaryMods.Sum(x => x.attackAdjustment));
             }
@@ -418,25 +418,25 @@ namespace DiskCardGame
         {
             Status.damageTaken += damage;
             yield return GlobalTriggerHandler.Trigger<TriggerReceiver>(new[] { this }, x => x.RespondsToTakeDamage(attacker), x => x.OnTakeDamage(attacker));
+            if (Health <= 0)
+            {
+                yield return Die(false, attacker);
+            }
             if (attacker != null)
             {
                 yield return GlobalTriggerHandler.Trigger<TriggerReceiver>(new[] { attacker }, x => x.RespondsToDealDamage(damage, this), x => x.OnDealDamage(damage, this));
             }
-            if (Health <= 0 && !Dead)
-            {
-                yield return Die(false, attacker);
-            }
         }
 
-        // PreDeathAnimation, then Die, then the card leaves its slot.
+        // The card is dead at once (it can't die twice), then PreDeathAnimation, Die, and it leaves its slot.
         public IEnumerator Die(bool wasSacrifice, PlayableCard killer = null, bool playSound = true)
         {
             if (Dead)
             {
                 yield break;
             }
-            yield return GlobalTriggerHandler.Trigger<TriggerReceiver>(new[] { this }, x => x.RespondsToPreDeathAnimation(wasSacrifice), x => x.OnPreDeathAnimation(wasSacrifice));
             Dead = true;
+            yield return GlobalTriggerHandler.Trigger<TriggerReceiver>(new[] { this }, x => x.RespondsToPreDeathAnimation(wasSacrifice), x => x.OnPreDeathAnimation(wasSacrifice));
             yield return GlobalTriggerHandler.Trigger<TriggerReceiver>(new[] { this }, x => x.RespondsToDie(wasSacrifice, killer), x => x.OnDie(wasSacrifice, killer));
             if (slot != null && slot.Card == this)
             {

@@ -1,9 +1,11 @@
-// Replacement for Merge Sigils (spapi.inscryption.mergesigils): its plugin and the place-above sigil base.
-// PlaceAbove is where the host plays a card onto an occupied space.
+// Replacement for Merge Sigils (spapi.inscryption.mergesigils): its plugin, which patches the game's play of a card
+// onto an occupied space to place it above, and the place-above sigil base.
 using System.Collections;
 using System.Linq;
 using BepInEx;
 using DiskCardGame;
+using HarmonyLib;
+using InscryptionMod.Abilities;
 
 namespace MergeSigils
 {
@@ -11,6 +13,25 @@ namespace MergeSigils
     [BepInDependency("cyantist.inscryption.api", BepInDependency.DependencyFlags.HardDependency)]
     public class MergeSigilsPlugin : BaseUnityPlugin
     {
+        private void Awake()
+        {
+            new Harmony("spapi.inscryption.mergesigils").CreateClassProcessor(typeof(PlayCardOnSlotPatch)).Patch();
+        }
+    }
+
+    // A card played onto a taken space is placed above it when one of its sigils allows it, else it isn't played.
+    [HarmonyPatch(typeof(PlayerHand), nameof(PlayerHand.PlayCardOnSlot))]
+    internal static class PlayCardOnSlotPatch
+    {
+        private static bool Prefix(PlayableCard card, CardSlot slot, ref IEnumerator __result)
+        {
+            if (slot.Card == null)
+            {
+                return true;
+            }
+            __result = PlaceAboveKillSelf.PlaceAbove(card, slot);
+            return false;
+        }
     }
 }
 

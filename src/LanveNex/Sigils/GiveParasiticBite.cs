@@ -27,7 +27,7 @@ namespace LanveNex
             {
                 return (amount > 0 && target != null && !target.Dead
                     && !target.HasAbility((Ability)105))
-                    || !target.HasTrait(Trait.Uncuttable);
+                    && !target.HasTrait(Trait.Uncuttable);
             }
 
             public override IEnumerator OnDealDamage(int amount, PlayableCard target)
