@@ -122,11 +122,13 @@ namespace LanveNex.Tests
             TestHost.NewBattle();
             CardInfo swarm = CardLoader.GetCardByName("Squirrel");
             swarm.specialStatIcon = StatIconManager.AllStatIcons.Find(x => x.Info.rulebookName == "Insect Swarm").Info.iconType;
-            TestHost.Run(BoardManager.Instance.CreateCardInSlot(swarm, BoardManager.Instance.PlayerSlotsCopy[0]));
-            PlayableCard card = BoardManager.Instance.PlayerSlotsCopy[0].Card;
-            Assert.Equal(0, card.Attack);
-
             TestHost.Place("Mantis", 1);
+            TestHost.Run(CardSpawner.Instance.SpawnCardToHand(swarm));
+            PlayableCard card = PlayerHand.Instance.CardsInHand.Last();
+            Assert.Equal(0, card.Attack);
+            TestHost.Run(PlayerHand.Instance.PlayCardOnSlot(card, BoardManager.Instance.PlayerSlotsCopy[0]));
+            Assert.Equal(1, card.Attack);
+
             TestHost.Place("Maggots", 2);
             TestHost.Place("Mole", 3);
             TestHost.Place("Mantis", 0, false);
