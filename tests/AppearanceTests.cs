@@ -8,7 +8,7 @@ namespace LanveNex.Tests
     public class AppearanceTests
     {
         [Fact]
-        public void MagmaAndMagmaGlowLightTheCardAndLoopTheirGlowUntilReset()
+        public void MagmaAndMagmaGlowLightTheCardAndLoopTheirGlowUntilTheCardTransforms()
         {
             TestHost.NewBattle();
             GameColors colors = GameColors.Instance;
@@ -28,7 +28,7 @@ namespace LanveNex.Tests
                 Tween.Advance();
                 Assert.Equal(colors.yellow, material.GetColor("_EmissionColor"));
 
-                card.GetComponent<CardAppearanceBehaviour>().ResetAppearance();
+                TestHost.Run(card.TransformIntoCard(CardLoader.GetCardByName("Squirrel")));
                 Assert.False(card.RenderInfo.forceEmissivePortrait);
                 Assert.Equal(colors.glowSeafoam, card.StatsLayer.EmissionColor);
                 Tween.Advance();

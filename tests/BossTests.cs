@@ -63,6 +63,7 @@ namespace LanveNex.Tests
             Assert.Equal(new[] { "MagmaBossPreIntro_bitty", "MagmaBossIntro_bitty" }, TextDisplayer.Instance.PlayedEvents);
             Assert.Equal(Bosses.MagmaBossMask.ID, LeshyAnimationController.Instance.CurrentMask);
             Assert.Contains(MaskManager.CustomMasks, x => x.ID == Bosses.MagmaBossMask.ID && x.Name == "Magma");
+            Assert.NotNull(LeshyAnimationController.Instance.transform.Find("magmask"));
             Assert.Equal(ForgeLoop, AudioController.Instance.CurrentLoop.name);
 
             TestHost.Place("Squirrel", 0, false);
@@ -150,20 +151,21 @@ namespace LanveNex.Tests
         }
 
         [Fact]
-        public void SceneEffectsColourTheTableForEachBossAndResetAfter()
+        public void SceneEffectsColourTheTableForEachBossFromItsIntroUntilItsLastLife()
         {
             foreach (bool magma in new[] { true, false })
             {
                 Opponent opponent = Setup(magma, 5);
                 UnityEngine.Light light = ExplorableAreaManager.Instance.HangingLight;
 
-                opponent.SetSceneEffectsShown(true);
                 Assert.Equal(magma ? GameColors.Instance.orange : GameColors.Instance.purple, TableVisualEffectsManager.Instance.TableColors[0]);
                 Assert.Equal(10f, light.intensity);
                 Assert.NotNull(light.cookie);
                 Assert.Equal(1, Tween.RunningCount(light.transform.GetInstanceID()));
 
-                opponent.SetSceneEffectsShown(false);
+                TestHost.Run(opponent.LoseLife());
+                Assert.NotNull(TableVisualEffectsManager.Instance.TableColors);
+                TestHost.Run(opponent.LoseLife());
                 Assert.Null(TableVisualEffectsManager.Instance.TableColors);
                 Assert.Equal(ExplorableAreaManager.DefaultLightIntensity, light.intensity);
                 Assert.Null(light.cookie);

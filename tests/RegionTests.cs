@@ -91,7 +91,8 @@ namespace LanveNex.Tests
             CardInfo salamander = turtle.turns[0][1].replacement;
             Assert.Equal("dordeBex_Salamander", salamander.name);
             Assert.Contains(salamander.mods, x => x.abilities.Contains(Ability.SplitStrike) && x.fromCardMerge);
-            Assert.Equal(new[] { "dordeBex_Drake", "Mole" }, Names(EncounterBuilder.BuildOpponentTurnPlan(turtle, 1)[0]));
+            TestHost.Run(TurnManager.Instance.SetupBattle(new CardBattleNodeData { blueprint = R("Magma_bitty").encounters[2], difficulty = 1 }));
+            Assert.Equal(new[] { "dordeBex_Drake", "Mole" }, Names(TurnManager.Instance.Opponent.TurnPlan[0]));
             List<List<CardInfo>> hard = EncounterBuilder.BuildOpponentTurnPlan(turtle, 15);
             Assert.Equal(new[] { "dordeBex_Turtle Rock", "MoleMan" }, Names(hard[0]));
         }

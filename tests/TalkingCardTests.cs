@@ -37,15 +37,18 @@ namespace LanveNex.Tests
         }
 
         [Fact]
-        public void CoalBoyGreetsTheMagmaBossWithItsOwnLine()
+        public void CoalBoyGreetsTheMagmaBossAndTheGamesBossesWithTheirOwnLines()
         {
             TestHost.NewBattle();
             TestHost.Run(TurnManager.Instance.SetupBattle(Plugin.magmaBossNode));
             TextDisplayer.Instance.PlayedEvents.Clear();
-
             Draw("dordeBex_TalkingCoal");
-
             Assert.Equal(new[] { "CustomCoalMagma" }, TextDisplayer.Instance.PlayedEvents);
+
+            TestHost.NewBattle();
+            TestHost.Run(TurnManager.Instance.SetupBattle(new BossBattleNodeData { bossType = Opponent.Type.AnglerBoss }));
+            Draw("dordeBex_TalkingCoal");
+            Assert.Equal(new[] { "CustomCoalAngler" }, TextDisplayer.Instance.PlayedEvents);
         }
 
         [Fact]

@@ -23,6 +23,7 @@ namespace LanveNex
                     yield return TextDisplayer.Instance.PlayDialogueEvent("RegionCardPick_bitty");
                 }
                 List<CardInfo> cards = Cards.GetAllXRegionCards(region, true);
+                cards.RemoveAll(x => x.onePerDeck && SaveManager.SaveFile.CurrentDeck.Exists(y => y.name == x.name));
                 List<CardInfo> choices = new List<CardInfo>();
                 int seed = SaveManager.SaveFile.GetCurrentRandomSeed();
                 for (int i = 0; i < 3 && cards.Count > 0; i++)

@@ -3,6 +3,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 namespace DiskCardGame
@@ -16,6 +17,7 @@ namespace DiskCardGame
     {
         public int difficulty;
         public string specialBattleId;
+        public EncounterBlueprintData blueprint;
     }
 
     public class BossBattleNodeData : CardBattleNodeData
@@ -60,6 +62,17 @@ namespace DiskCardGame
 
     public static class EncounterBuilder
     {
+        // A battle without a special sequencer: the boss node's opponent, and the turn plan of the node's blueprint.
+        public static EncounterData Build(CardBattleNodeData nodeData)
+        {
+            EncounterData encounter = new EncounterData { opponentType = nodeData is BossBattleNodeData boss ? boss.bossType : Opponent.Type.Default, Blueprint = nodeData.blueprint };
+            if (nodeData.blueprint != null)
+            {
+                encounter.opponentTurnPlan = BuildOpponentTurnPlan(nodeData.blueprint, nodeData.difficulty);
+            }
+            return encounter;
+        }
+
         // Each turn keeps the blueprints within their difficulty range; a difficulty replacement applies from its
         // required difficulty, else a random replacement from the blueprint's pool may apply, by the run's seed.
         public static List<List<CardInfo>> BuildOpponentTurnPlan(EncounterBlueprintData blueprint, int difficulty, bool removeLockedCards = true)
@@ -128,13 +141,17 @@ namespace DiskCardGame
         {
         }
 
-        // A life lost: with lives left, the next phase starts.
+        // A life lost: with lives left, the next phase starts; the last one hides the scene effects.
         public IEnumerator LoseLife()
         {
             NumLives--;
             if (NumLives > 0)
             {
                 yield return StartNewPhaseSequence();
+            }
+            else
+            {
+                SetSceneEffectsShown(false);
             }
         }
 
@@ -182,6 +199,13 @@ namespace DiskCardGame
         public Part1BossOpponent()
         {
             NumLives = 2;
+        }
+
+        // The boss's intro shows its scene effects.
+        public override IEnumerator IntroSequence(EncounterData encounter)
+        {
+            SetSceneEffectsShown(true);
+            yield break;
         }
 
         public bool HasGrizzlyGlitchPhase(int phaseIndex)
@@ -295,6 +319,7 @@ namespace DiskCardGame
         public Mask CurrentMask { get; private set; }
         public LeshyArm RightArm { get; } = new LeshyArm();
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void PutOnMask(Mask mask, bool immediate)
         {
             CurrentMask = mask;

@@ -282,15 +282,15 @@ namespace DiskCardGame
         public CardBattleNodeData BattleNodeData { get; private set; }
         public int TurnNumber { get; private set; }
 
-        // The battle's setup: the node's special sequencer builds the encounter, the opponent the
-        // encounter names is made, its start conditions are placed and its intro runs.
+        // The battle's setup: the node's special sequencer builds the encounter (else the encounter builder), the
+        // opponent the encounter names is made, its start conditions are placed and its intro runs.
         public IEnumerator SetupBattle(CardBattleNodeData nodeData)
         {
             BattleNodeData = nodeData;
             TurnNumber = 0;
             Type sequencerType = SpecialSequenceManager.AllSpecialSequences.LastOrDefault(x => x.Id == nodeData.specialBattleId)?.SpecialSequencer;
             SpecialSequencer = sequencerType == null ? null : (SpecialBattleSequencer)new GameObject("SpecialSequencer").AddComponent(sequencerType);
-            EncounterData encounter = SpecialSequencer?.BuildCustomEncounter(nodeData) ?? new EncounterData();
+            EncounterData encounter = SpecialSequencer?.BuildCustomEncounter(nodeData) ?? EncounterBuilder.Build(nodeData);
             Type opponentType = OpponentManager.AllOpponents.LastOrDefault(x => x.Id == encounter.opponentType)?.Opponent ?? typeof(Opponent);
             Opponent = (Opponent)new GameObject("Opponent").AddComponent(opponentType);
             Opponent.OpponentType = encounter.opponentType;

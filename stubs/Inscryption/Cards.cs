@@ -407,6 +407,7 @@ namespace DiskCardGame
             foreach (Component component in GetComponents<TriggerReceiver>().Cast<Component>().Concat(GetComponents<CardAppearanceBehaviour>()))
             {
                 gameObject.RemoveComponent(component);
+                (component as CardAppearanceBehaviour)?.ResetAppearance();
             }
             SetInfo(evolvedInfo);
             RenderCard();

@@ -75,7 +75,8 @@ namespace DiskCardGame
     {
     }
 
-    // The game's card choice: it holds the cards offered; the player's pick is the one at PickIndex (set by the host).
+    // The game's card choice: it holds the cards offered, a talking card among them speaks as it is shown;
+    // the player's pick is the one at PickIndex (set by the host).
     public class CardSingleChoicesSequencer : ManagedBehaviour
     {
         public int PickIndex;
@@ -86,8 +87,15 @@ namespace DiskCardGame
         {
             Choices.Clear();
             Choices.AddRange(choices);
+            foreach (CardInfo choice in choices)
+            {
+                TalkingCard talkingCard = CardSpawner.SpawnPlayableCard(choice).GetComponent<TalkingCard>();
+                if (talkingCard != null)
+                {
+                    yield return talkingCard.OnShownForCardSelect(true);
+                }
+            }
             cardChosenCallback(choices[PickIndex]);
-            yield break;
         }
     }
 

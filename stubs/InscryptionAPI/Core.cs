@@ -7,7 +7,9 @@ using System.IO;
 using System.Linq;
 using BepInEx;
 using DiskCardGame;
+using HarmonyLib;
 using InscryptionAPI.Items;
+using InscryptionAPI.Masks;
 using UnityEngine;
 
 namespace InscryptionAPI
@@ -15,6 +17,24 @@ namespace InscryptionAPI
     [BepInPlugin("cyantist.inscryption.api", "InscryptionAPI", "2.0.0")]
     public class InscryptionAPIPlugin : BaseUnityPlugin
     {
+        private void Awake()
+        {
+            new Harmony("cyantist.inscryption.api").CreateClassProcessor(typeof(PutOnMaskPatch)).Patch();
+        }
+    }
+
+    // A custom mask put on brings its registered model onto Leshy.
+    [HarmonyPatch(typeof(LeshyAnimationController), nameof(LeshyAnimationController.PutOnMask))]
+    internal static class PutOnMaskPatch
+    {
+        private static void Postfix(LeshyAnimationController __instance, LeshyAnimationController.Mask mask)
+        {
+            CustomMask custom = MaskManager.CustomMasks.Find(x => x.ID == mask);
+            if (custom != null && MaskManager.Models.TryGetValue(custom.Model, out ResourceLookup model))
+            {
+                model.Get<GameObject>().transform.SetParent(__instance.transform);
+            }
+        }
     }
 }
 
@@ -78,6 +98,11 @@ namespace InscryptionAPI.Items
         {
             Bundle = bundle;
             AssetName = assetName;
+        }
+
+        public T Get<T>() where T : UnityEngine.Object
+        {
+            return Bundle.LoadAsset<T>(AssetName) ?? throw new InvalidOperationException("The asset bundle holds no " + AssetName);
         }
     }
 }
