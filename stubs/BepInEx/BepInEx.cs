@@ -45,7 +45,6 @@ namespace BepInEx
 
     public class PluginInfo
     {
-        public BepInPlugin Metadata { get; internal set; }
         public BaseUnityPlugin Instance { get; internal set; }
     }
 
@@ -109,7 +108,7 @@ namespace BepInEx.Bootstrap
                     Log.LogError($"Could not load [{metadata.Name}] because it has missing dependencies: {string.Join(", ", missing)}");
                     continue;
                 }
-                PluginInfo info = new PluginInfo { Metadata = metadata };
+                PluginInfo info = new PluginInfo();
                 PluginInfos[metadata.GUID] = info;
                 Log.LogInfo($"Loading [{metadata.Name} {metadata.Version}]");
                 info.Instance = (BaseUnityPlugin)new GameObject(metadata.GUID).AddComponent(type);

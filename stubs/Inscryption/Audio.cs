@@ -17,16 +17,11 @@ namespace DiskCardGame
         {
             public enum Variation
             {
-                Small,
-                Medium,
-                Large
+                Small
             }
-
-            public Variation variation;
 
             public Pitch(Variation variation)
             {
-                this.variation = variation;
             }
         }
 

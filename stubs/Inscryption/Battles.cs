@@ -113,8 +113,7 @@ namespace DiskCardGame
             AnglerBoss,
             TrapperTraderBoss,
             LeshyBoss,
-            RoyalBoss,
-            NUM_TYPES
+            RoyalBoss
         }
 
         public Type OpponentType { get; set; }
@@ -308,12 +307,7 @@ namespace DiskCardGame
     {
         public enum Mask
         {
-            None,
-            Prospector,
-            Angler,
-            Trapper,
-            Trader,
-            NUM_MASKS
+            None
         }
 
         public Mask CurrentMask { get; private set; }

@@ -210,7 +210,6 @@ namespace DiskCardGame
     {
         public Deck Deck { get; } = new Deck();
         public Deck SideDeck { get; } = new Deck();
-        public CardPile Pile { get; } = new CardPile();
         public CardPile SidePile { get; } = new CardPile();
 
         public IEnumerator DrawCardFromDeck(Deck deck = null, Action<PlayableCard> cardDrawnCallback = null)
@@ -242,12 +241,10 @@ namespace DiskCardGame
     public class LifeManager : Singleton<LifeManager>
     {
         public int PlayerDamage { get; private set; }
-        public int OpponentDamage { get; private set; }
 
         public void SetNumWeightsImmediate(int playerWeights, int opponentWeights)
         {
             PlayerDamage = playerWeights;
-            OpponentDamage = opponentWeights;
         }
     }
 

@@ -257,8 +257,7 @@ namespace DiskCardGame
         public enum Appearance
         {
             None,
-            DynamicPortrait,
-            NUM_APPEARANCES
+            DynamicPortrait
         }
 
         public Card Card => GetComponent<Card>();

@@ -41,8 +41,7 @@ namespace DiskCardGame
         StrafePush,
         Submerge,
         SwapStats,
-        TriStrike,
-        NUM_ABILITIES
+        TriStrike
     }
 
     public enum Tribe
@@ -54,8 +53,7 @@ namespace DiskCardGame
         Rodent,
         Hooved,
         Reptile,
-        Insect,
-        NUM_TRIBES
+        Insect
     }
 
     public enum Trait
@@ -76,32 +74,26 @@ namespace DiskCardGame
 
     public enum CardTemple
     {
-        Nature,
-        Undead,
-        Tech,
-        Wizard
+        Nature
     }
 
     public enum SpecialTriggeredAbility
     {
         None,
         Ant,
-        SacrificesThisTurn,
-        NUM_ABILITIES
+        SacrificesThisTurn
     }
 
     public enum SpecialStatIcon
     {
         None,
         Ants,
-        SacrificesThisTurn,
-        NUM_ICONS
+        SacrificesThisTurn
     }
 
     public enum AbilityMetaCategory
     {
-        Part1Rulebook,
-        Part1Modular
+        Part1Rulebook
     }
 
     public enum View
@@ -122,11 +114,8 @@ namespace DiskCardGame
     public enum Emotion
     {
         Neutral,
-        Laughter,
         Anger,
         Curious,
-        Quiet,
-        Surprise,
         Anguish
     }
 

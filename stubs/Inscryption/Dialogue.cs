@@ -18,8 +18,7 @@ namespace DiskCardGame
 
         public enum MaxRepeatsBehaviour
         {
-            Loop,
-            RepeatLast
+            Loop
         }
 
         public class Line
@@ -87,21 +86,19 @@ namespace DiskCardGame
 
         public enum EventIntersectMode
         {
-            Wait,
-            Interrupt
+            Wait
         }
 
         public enum LetterAnimation
         {
             None,
-            Jitter,
-            WavyJitter
+            Jitter
         }
 
         public List<string> PlayedEvents { get; } = new List<string>();
         public List<DialogueEvent.Line> ShownLines { get; } = new List<DialogueEvent.Line>();
 
-        // Plays the main lines the first time, then the repeat line sets in turn.
+        // Plays the main lines the first time, then the repeat line sets in turn, looping.
         public IEnumerator PlayDialogueEvent(string eventId, MessageAdvanceMode advanceMode = MessageAdvanceMode.Auto, EventIntersectMode intersectMode = EventIntersectMode.Wait, string[] variableStrings = null, Action<DialogueEvent.Line> newLineCallback = null)
         {
             DialogueEvent dialogueEvent = DialogueDataUtil.Data.GetEvent(eventId);
@@ -112,9 +109,7 @@ namespace DiskCardGame
             int repeat = DialogueEventsData.GetEventRepeatCount(eventId);
             DialogueEvent.LineSet lines = repeat == 0 || dialogueEvent.repeatLines.Count == 0
                 ? dialogueEvent.mainLines
-                : dialogueEvent.repeatLines[dialogueEvent.maxRepeatsBehaviour == DialogueEvent.MaxRepeatsBehaviour.Loop
-                    ? (repeat - 1) % dialogueEvent.repeatLines.Count
-                    : Math.Min(repeat - 1, dialogueEvent.repeatLines.Count - 1)];
+                : dialogueEvent.repeatLines[(repeat - 1) % dialogueEvent.repeatLines.Count];
             PlayedEvents.Add(eventId);
             DialogueEventsData.MarkEventPlayed(eventId);
             foreach (DialogueEvent.Line line in lines.lines)

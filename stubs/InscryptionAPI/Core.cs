@@ -82,7 +82,7 @@ namespace InscryptionAPI.Helpers
     {
         public static Sprite ConvertTexture(Texture2D texture, Vector2 pivot)
         {
-            return Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), pivot);
+            return new Sprite { name = texture.name };
         }
     }
 }
@@ -113,9 +113,7 @@ namespace InscryptionAPI.Masks
     {
         public enum ModelType
         {
-            Prospector,
-            Angler,
-            NUM_MODELS
+            Prospector
         }
 
         public string Name { get; set; }

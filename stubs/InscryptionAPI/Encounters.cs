@@ -25,9 +25,7 @@ namespace InscryptionAPI.Encounters
         public class FullOpponent
         {
             public Opponent.Type Id;
-            public string SpecialSequencerId;
             public Type Opponent;
-            public List<Texture2D> NodeAnimation;
         }
 
         public static List<FullOpponent> AllOpponents { get; } = new List<FullOpponent>();
@@ -39,7 +37,7 @@ namespace InscryptionAPI.Encounters
 
         public static FullOpponent Add(string guid, string opponentName, string sequencerId, Type opponent, List<Texture2D> nodeAnimation)
         {
-            FullOpponent full = new FullOpponent { Id = GuidManager.GetEnumValue<Opponent.Type>(guid, opponentName), SpecialSequencerId = sequencerId, Opponent = opponent, NodeAnimation = nodeAnimation };
+            FullOpponent full = new FullOpponent { Id = GuidManager.GetEnumValue<Opponent.Type>(guid, opponentName), Opponent = opponent };
             AllOpponents.Add(full);
             return full;
         }

@@ -22,7 +22,6 @@ namespace InscryptionAPI.Nodes
         public class FullNode
         {
             public string guid;
-            public string name;
             public Type nodeSequencerType;
         }
 
@@ -30,7 +29,7 @@ namespace InscryptionAPI.Nodes
 
         public static FullNode New<T>(string guid, string name) where T : NodeSequencer
         {
-            FullNode node = new FullNode { guid = guid, name = name, nodeSequencerType = typeof(T) };
+            FullNode node = new FullNode { guid = guid, nodeSequencerType = typeof(T) };
             NewNodes.Add(node);
             return node;
         }

@@ -18,8 +18,7 @@ namespace Infiniscryption.PackManagement
     {
         public enum PackMetacategory
         {
-            LeshyCardPool,
-            P03CardPool
+            LeshyCardPool
         }
 
         public string ModPrefix { get; }

@@ -11,41 +11,23 @@ namespace UnityEngine
     public class Texture : Object
     {
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public int width { get; protected set; }
-        public int height { get; protected set; }
     }
 
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height)
         {
-            this.width = width;
-            this.height = height;
         }
 
-        // Reads the size from a PNG header, as ImageConversion.LoadImage fills the texture.
+        // The image isn't decoded here.
         public bool LoadImage(byte[] data)
         {
-            if (data == null || data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G')
-            {
-                return false;
-            }
-            width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-            height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
             return true;
         }
     }
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture.name };
-        }
     }
 
     public class AudioClip : Object

@@ -68,33 +68,15 @@ namespace UnityEngine
         }
     }
 
-    public struct Rect
-    {
-        public float x;
-        public float y;
-        public float width;
-        public float height;
-
-        public Rect(float x, float y, float width, float height)
-        {
-            this.x = x;
-            this.y = y;
-            this.width = width;
-            this.height = height;
-        }
-    }
-
     public enum Space
     {
-        World,
-        Self
+        World
     }
 
     public enum FilterMode
     {
         Point,
-        Bilinear,
-        Trilinear
+        Bilinear
     }
 
     public static class LayerMask
