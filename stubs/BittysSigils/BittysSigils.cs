@@ -140,10 +140,9 @@ namespace BittysSigils.Sigils
         }
     }
 
-    public class GiveStrafeJump : SigilEffectsBase
+    // The game's strafe (its turn-end trigger and its turning back), moving to the nearest open space over the cards in the way.
+    public class GiveStrafeJump : Strafe
     {
-        private bool movingLeft;
-
         public static Ability ability;
         public override Ability Ability => ability;
 
@@ -152,24 +151,9 @@ namespace BittysSigils.Sigils
             ability = AbilityManager.New("calnerio.inscryption.sigils", "Strafe Jump", "At the end of the owner's turn, [creature] will jump in the direction inscribed in the sigil.", typeof(GiveStrafeJump), null).ability;
         }
 
-        public override bool RespondsToTurnEnd(bool playerTurnEnd)
-        {
-            return Card.OpponentCard != playerTurnEnd;
-        }
-
-        // Jumps over the cards in the way to the nearest open space; with none that way, it turns back.
         public override IEnumerator OnTurnEnd(bool playerTurnEnd)
         {
-            CardSlot destination = NearestOpenSlot(movingLeft);
-            if (destination == null)
-            {
-                movingLeft = !movingLeft;
-                destination = NearestOpenSlot(movingLeft);
-            }
-            if (destination != null)
-            {
-                yield return BoardManager.Instance.AssignCardToSlot(Card, destination);
-            }
+            yield return DoStrafe(NearestOpenSlot(true), NearestOpenSlot(false));
         }
 
         private CardSlot NearestOpenSlot(bool left)
