@@ -37,6 +37,7 @@ namespace LanveNex.Tests
         {
             Opponent opponent = Setup(true, 12, 2);
             Assert.IsType<Bosses.MagmaBossOpponent>(opponent);
+            Assert.Equal(Plugin.magmaBossNode.bossType, opponent.OpponentType);
             Assert.Equal("bit_MartelP1", opponent.Blueprint.name);
             Assert.Equal("dordeBex_Hellhound", opponent.TurnPlan[0][0].name);
             Assert.All(OpponentRow(), Assert.Null);

@@ -30,7 +30,8 @@ namespace LanveNex.Tests
             Assert.Equal(Bex("Turtle Rock", "Phoenix", "Fire Flamingo", "Drake", "Salamander", "Flaming Salmon", "Hellhound", "Fire Ant", "TalkingCoal"), Names(Cards.GetAllMagmaCards()));
             Assert.Equal(Bex("Mother Spider", "Spiderling", "Parasitic Spider", "Daddy Long Legs", "Wolf Spider", "Night Mare", "Giant Centipede"), Names(Cards.GetAllInfestedCards()));
             Assert.Equal(Bex("Elk Mage", "Mus-Elk Mage", "Glowing Buck", "Wisp"), Names(Cards.GetAllTowerCards()));
-            Assert.Equal(Names(Cards.GetAllMagmaCards()).Append("dordeBex_TalkingCoal"), Names(Cards.GetAllXRegionCards(Cards.magmaId, true)));
+            Assert.Equal(Names(Cards.GetAllMagmaCards()), Names(Cards.GetAllXRegionCards(Cards.magmaId, true)));
+            Assert.Equal(Names(Cards.GetAllInfestedCards()).Append("dordeBex_TalkingCoal"), Names(Cards.GetAllXRegionCards(Cards.infestedId, true)));
             Assert.Equal(Names(CardLoader.GetUnlockedCards(CardMetaCategory.ChoiceNode, CardTemple.Nature)), Names(Cards.GetAllXRegionCards(0)));
         }
 

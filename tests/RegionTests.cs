@@ -31,9 +31,9 @@ namespace LanveNex.Tests
             Assert.Equal(new[] { "Reptiles", "Skinks", "bit_TurtleRockJuggernaut", "bit_FireSalmonRun", "bit_DragonNest" }, Names(magma.encounters));
             Assert.Equal(new[] { "dordeBex_Fire Tree", "dordeBex_Coal Pile", "GoldNugget" }, Names(magma.terrainCards));
             Assert.Equal(Names(Cards.GetAllMagmaCards()), Names(magma.likelyCards));
-            Assert.Equal(new[] { "Magma_bitty_Rock_1", "Magma_bitty_Rock_2" }, Assert.Single(magma.fillerScenery).data.prefabNames);
-            Assert.Equal(Enumerable.Range(1, 4).Select(x => "Magma_bitty_Volcano_" + x), magma.scarceScenery[0].data.prefabNames);
-            Assert.Same(AlpineTree, magma.scarceScenery[1].data);
+            Assert.Equal(new[] { "Magma_bitty_Rock_1", "Magma_bitty_Rock_2" }, magma.fillerScenery[0].data.prefabNames);
+            Assert.Equal(Enumerable.Range(1, 4).Select(x => "Magma_bitty_Volcano_" + x), magma.scarceScenery[1].data.prefabNames);
+            Assert.Equal(AlpineTree.prefabNames, magma.scarceScenery[2].data.prefabNames);
         }
 
         [Fact]
@@ -43,7 +43,7 @@ namespace LanveNex.Tests
             new GameObject().AddComponent<ResourceBank>();
             RegionData magma = Part("Magma_bitty").Region;
             string[] asked = magma.fillerScenery.Select(x => x.data).Concat(magma.scarceScenery.Select(x => x.data)).SelectMany(x => x.prefabNames).Where(x => x.StartsWith("Magma_bitty_")).ToArray();
-            Assert.Equal(6, asked.Length);
+            Assert.Equal(12, asked.Length);
             Assert.All(asked, x => Assert.NotNull(ResourceBank.Get<GameObject>("Prefabs/Map/MapScenery/" + x).GetComponent<MapElement>()));
         }
 
@@ -55,14 +55,14 @@ namespace LanveNex.Tests
             RegionData caves = part.Region;
             Assert.Equal((0, false), (part.Tier, part.AddToPool));
             Color gray = GameColors.Instance.gray;
-            Assert.Equal((gray, gray, "mapScroll_darkerGray", R("Forest").mapAlbedo), (caves.boardLightColor, caves.cardsLightColor, caves.mapAlbedo.name, caves.mapEmission));
+            Assert.Equal((gray, gray, "mapScroll_darkerGray", R("Forest").mapEmission), (caves.boardLightColor, caves.cardsLightColor, caves.mapAlbedo.name, caves.mapEmission));
             Assert.Equal(Plugin.SpiderBoss, Assert.Single(caves.bosses));
             Assert.Equal(new[] { Tribe.Insect, NevernamedsTribes.Arachnid }, caves.dominantTribes.Distinct());
             Assert.Equal(new[] { "AntSwarm", "bit_GiantCentipedeJuggernaut", "bit_SpiderNest" }, Names(caves.encounters));
             Assert.Equal(new[] { "dordeBex_Egg Sack", "dordeBex_Pillar", "Boulder" }, Names(caves.terrainCards));
             Assert.Equal(Names(Cards.GetAllInfestedCards()), Names(caves.likelyCards));
             Assert.Empty(caves.fillerScenery);
-            Assert.Same(AlpineTree, Assert.Single(caves.scarceScenery).data);
+            Assert.Equal(AlpineTree.prefabNames, Assert.Single(caves.scarceScenery).data.prefabNames);
         }
 
         [Fact]

@@ -101,7 +101,7 @@ namespace LanveNex
             public override bool GiveCurrencyOnDefeat => true;
             public override Color InteractablesGlowColor => GameColors.Instance.brightBlue;
 
-            public static readonly OpponentManager.FullOpponent FullOpponent = OpponentManager.Add(Plugin.PluginGuid, "MagmaBoss", MagmaBossSpecialBattleSequencer.FullSequencer.Id, typeof(MagmaBossOpponent));
+            public static readonly OpponentManager.FullOpponent FullOpponent = OpponentManager.Add(Plugin.PluginGuid, nameof(MagmaBossOpponent), MagmaBossSpecialBattleSequencer.FullSequencer.Id, typeof(MagmaBossOpponent));
             private MagmaHammerSlam hammerSlam;
 
             public override IEnumerator IntroSequence(EncounterData encounter)
@@ -339,7 +339,7 @@ namespace LanveNex
             public override bool GiveCurrencyOnDefeat => true;
             public override Color InteractablesGlowColor => GameColors.Instance.brightBlue;
 
-            public static readonly OpponentManager.FullOpponent FullOpponent = OpponentManager.Add(Plugin.PluginGuid, "SpiderBoss", SpiderBossSpecialBattleSequencer.FullSequencer.Id, typeof(SpiderBossOpponent));
+            public static readonly OpponentManager.FullOpponent FullOpponent = OpponentManager.Add(Plugin.PluginGuid, nameof(SpiderBossOpponent), SpiderBossSpecialBattleSequencer.FullSequencer.Id, typeof(SpiderBossOpponent));
 
             public override IEnumerator IntroSequence(EncounterData encounter)
             {

@@ -435,7 +435,7 @@ namespace LanveNex
         public static void AddArachnidTribeToCards()
         {
             List<CardInfo> spiders = new List<CardInfo>();
-            spiders = CardManager.AllCardsCopy.FindAll(x => x.GetExtendedPropertyAsBool("cyvevan") == true); // Finds all spider cards
+            spiders = ScriptableObjectLoader<CardInfo>.AllData.FindAll(x => x.GetExtendedPropertyAsBool("cyvevan") == true); // Finds all spider cards
 
             foreach (CardInfo card in spiders)
             {
@@ -452,7 +452,7 @@ namespace LanveNex
             if (region > 0)
             {
                 cards = ScriptableObjectLoader<CardInfo>.AllData.FindAll(x => x.GetExtendedPropertyAsInt("telrorex") == region && x.temple == CardTemple.Nature && DiskCardGame.ConceptProgressionTree.Tree.CardUnlocked(x));
-                if (talkingCards) cards.AddRange(GetAllTalkingCards());
+                if (talkingCards) cards.AddRange(GetAllTalkingCards().FindAll(x => !cards.Contains(x)));
                 return cards;
             }
             else return DiskCardGame.CardLoader.GetUnlockedCards(CardMetaCategory.ChoiceNode, CardTemple.Nature);

@@ -194,6 +194,7 @@ namespace LanveNex
                 smallVolcanos.data.radius = 0.03f;
 
                 fillerScenery.Add(rocks);
+                fillerScenery.Add(smallVolcanos);
                 return fillerScenery;
             }
 
@@ -227,9 +228,10 @@ namespace LanveNex
                 tree.minInstances = 10;
                 tree.maxInstances = 20;
                 tree.minDensity = 150f;
-                tree.data = RegionManager.BaseGameRegions.RegionByName("Alpine").scarceScenery[1].data; //tree data
+                tree.data = UnityEngine.Object.Instantiate(RegionManager.BaseGameRegions.RegionByName("Alpine").scarceScenery[1].data); //tree data
                 tree.data.radius = 0.1f;
 
+                scarceScenery.Add(smallRocks);
                 scarceScenery.Add(bigVolcanos);
                 scarceScenery.Add(tree);
                 return scarceScenery;
@@ -356,7 +358,7 @@ namespace LanveNex
                     .SetBoardColor(GameColors.Instance.gray)
                     .SetCardsColor(GameColors.Instance.gray)
                     .SetMapAlbedo(Tools.LoadTexture(name: "mapScroll_darkerGray"))
-                    .SetMapEmission(emission: (Texture2D)baseRegionData.mapAlbedo)
+                    .SetMapEmission(emission: (Texture2D)baseRegionData.mapEmission)
                     .AddBosses(Plugin.SpiderBoss)
                     .AddDominantTribes(Tribe.Insect)
                     .AddEncounters(EncounterHelper.GetBlueprintData("AntSwarm"), EncounterHelper.GetBlueprintData("bit_GiantCentipedeJuggernaut"), EncounterHelper.GetBlueprintData("bit_SpiderNest"))
@@ -390,7 +392,7 @@ namespace LanveNex
                 tree.minInstances = 10;
                 tree.maxInstances = 20;
                 tree.minDensity = 150f;
-                tree.data = RegionManager.BaseGameRegions.RegionByName("Alpine").scarceScenery[1].data; //tree data
+                tree.data = UnityEngine.Object.Instantiate(RegionManager.BaseGameRegions.RegionByName("Alpine").scarceScenery[1].data); //tree data
                 tree.data.radius = 0.1f;
 
                 scarceScenery.Add(tree);

@@ -12,7 +12,7 @@ namespace InscryptionAPI.Card
 {
     public static class CardManager
     {
-        public static List<CardInfo> AllCardsCopy => new List<CardInfo>(ScriptableObjectLoader<CardInfo>.AllData);
+        public static List<CardInfo> AllCardsCopy => ScriptableObjectLoader<CardInfo>.AllData.ConvertAll(CardLoader.Clone);
 
         public static CardInfo New(string modPrefix, string name, string displayName, int attack, int health, string description = null)
         {

@@ -11,13 +11,21 @@ namespace UnityEngine
     public class Object
     {
         private static int nextId = 1;
-        private readonly int id = nextId++;
+        private int id = nextId++;
 
         public string name { get; set; }
 
         public int GetInstanceID()
         {
             return id;
+        }
+
+        // A copy of the object with an id of its own; its fields are copied as they are.
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            T copy = (T)original.MemberwiseClone();
+            copy.id = nextId++;
+            return copy;
         }
     }
 
