@@ -21,11 +21,11 @@ namespace LanveNex.Tests
         {
             TestHost.NewBattle();
             CardInfo salamander = CardLoader.GetCardByName("dordeBex_Salamander"), eggSack = CardLoader.GetCardByName("dordeBex_Egg Sack");
-            Assert.Equal((1, 2, 1, 0, 1, "dordeBex_Drake"), (salamander.baseAttack, salamander.baseHealth, salamander.cost, salamander.bonesCost, salamander.GetExtendedPropertyAsInt("telrorex"), salamander.evolveParams.evolution.name));
+            Assert.Equal((1, 2, 1, 0, 1, "dordeBex_Drake"), (salamander.baseAttack, salamander.baseHealth, salamander.cost, salamander.bonesCost, salamander.GetExtendedPropertyAsInt("bitty_region"), salamander.evolveParams.evolution.name));
             Assert.Equal((BittysSigils.Sigils.GiveFleetingDraw.ability, Tribe.Reptile, Cards.MagmaAppearance), (Assert.Single(salamander.abilities), Assert.Single(salamander.tribes), Assert.Single(salamander.appearanceBehaviour)));
             Assert.Equal((Trait.Terrain, "dordeBex_Spiderling"), (Assert.Single(eggSack.traits), eggSack.iceCubeParams.creatureWithin.name));
             Assert.True(CardLoader.GetCardByName("dordeBex_TalkingCoal").onePerDeck);
-            Assert.True(CardLoader.GetCardByName("dordeBex_Wolf Spider").GetExtendedPropertyAsBool("cyvevan"));
+            Assert.True(CardLoader.GetCardByName("dordeBex_Wolf Spider").GetExtendedPropertyAsBool("bitty_spider"));
 
             Assert.Equal(Bex("Turtle Rock", "Phoenix", "Fire Flamingo", "Drake", "Salamander", "Flaming Salmon", "Hellhound", "Fire Ant", "TalkingCoal"), Names(Cards.GetAllMagmaCards()));
             Assert.Equal(Bex("Mother Spider", "Spiderling", "Parasitic Spider", "Daddy Long Legs", "Wolf Spider", "Night Mare", "Giant Centipede"), Names(Cards.GetAllInfestedCards()));
@@ -64,7 +64,7 @@ namespace LanveNex.Tests
         public void SpidersTheirEncountersAndBossesAreArachnids()
         {
             TestHost.NewBattle();
-            var spiders = CardManager.AllCardsCopy.FindAll(x => x.GetExtendedPropertyAsBool("cyvevan") == true);
+            var spiders = CardManager.AllCardsCopy.FindAll(x => x.GetExtendedPropertyAsBool("bitty_spider") == true);
             Assert.Equal(5, spiders.Count);
             Assert.All(spiders, x => Assert.Equal(NevernamedsTribes.Arachnid, Assert.Single(x.tribes, t => t == NevernamedsTribes.Arachnid || t == Tribe.Insect)));
             Assert.Contains(Tribe.Canine, CardLoader.GetCardByName("dordeBex_Wolf Spider").tribes);

@@ -31,7 +31,7 @@ namespace LanveNex.Tests
             TestHost.NewBattle();
             RegionData lavaFlow = RegionManager.NewRegions.Find(x => x.Region.name == "Magma_bitty").Region;
             List<CardInfo> magma = VisitCardPick(lavaFlow);
-            Assert.All(magma, x => Assert.Equal(Cards.magmaId, x.GetExtendedPropertyAsInt("telrorex")));
+            Assert.All(magma, x => Assert.Equal(Cards.magmaId, x.GetExtendedPropertyAsInt("bitty_region")));
             Assert.Equal(3, new HashSet<string>(magma.ConvertAll(x => x.name)).Count);
             // Coal Boy, shown among the choices, speaks; once in the deck, it isn't offered again.
             CardInfo coal = magma.Find(x => x.name == "dordeBex_TalkingCoal");

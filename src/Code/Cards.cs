@@ -155,7 +155,7 @@ namespace LanveNex
                 .AddAppearances(MagmaAppearance)
                 .AddTribes(Tribe.Reptile)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_rockturtle"), Tools.LoadTexture("portrait_rockturtle_emission"))
-                .SetExtendedProperty("telrorex", magmaId);
+                .SetExtendedProperty("bitty_region", magmaId);
                 magmaCard.temple = CardTemple.Nature;
                 CardManager.Add(CardPrefix, magmaCard);
 
@@ -165,7 +165,7 @@ namespace LanveNex
                 .AddAppearances(MagmaAppearance)
                 .AddTribes(Tribe.Bird)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_firebird"), Tools.LoadTexture("portrait_firebird_emission"))
-                .SetExtendedProperty("telrorex", magmaId);
+                .SetExtendedProperty("bitty_region", magmaId);
             magmaCard.temple = CardTemple.Nature;
             CardManager.Add(CardPrefix, magmaCard);
 
@@ -175,7 +175,7 @@ namespace LanveNex
                 .AddAppearances(MagmaAppearance)
                 .AddTribes(Tribe.Bird)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_flamingo"), Tools.LoadTexture("portrait_flamingo_emission"))
-                .SetExtendedProperty("telrorex", magmaId);
+                .SetExtendedProperty("bitty_region", magmaId);
             magmaCard.temple = CardTemple.Nature;
             CardManager.Add(CardPrefix, magmaCard);
 
@@ -185,7 +185,7 @@ namespace LanveNex
                 .AddAppearances(MagmaAppearance)
                 .AddTribes(Tribe.Reptile)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_dragon"), Tools.LoadTexture("portrait_dragon_emission"))
-                .SetExtendedProperty("telrorex", magmaId);
+                .SetExtendedProperty("bitty_region", magmaId);
             magmaCard.temple = CardTemple.Nature;
             CardManager.Add(CardPrefix, magmaCard);
 
@@ -196,7 +196,7 @@ namespace LanveNex
                 .AddTribes(Tribe.Reptile)
                 .SetEvolve(CardLoader.GetCardByName("dordeBex_Drake"), 1)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_salamander_v2"), Tools.LoadTexture("portrait_salamander_emission_v2"))
-                .SetExtendedProperty("telrorex", magmaId);
+                .SetExtendedProperty("bitty_region", magmaId);
             magmaCard.temple = CardTemple.Nature;
             CardManager.Add(CardPrefix, magmaCard);
 
@@ -205,7 +205,7 @@ namespace LanveNex
                 .AddAbilities(BittysSigils.Sigils.GiveStrafeJump.ability, Ability.Submerge)
                 .AddAppearances(MagmaAppearance)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_flamingsalmon"), Tools.LoadTexture("portrait_flamingsalmon_emission"))
-                .SetExtendedProperty("telrorex", magmaId);
+                .SetExtendedProperty("bitty_region", magmaId);
             magmaCard.temple = CardTemple.Nature;
             CardManager.Add(CardPrefix, magmaCard);
 
@@ -215,7 +215,7 @@ namespace LanveNex
                 .AddAppearances(MagmaAppearance)
                 .AddTribes(Tribe.Canine)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_hellhound"), Tools.LoadTexture("portrait_hellhound_emission"))
-                .SetExtendedProperty("telrorex", magmaId);
+                .SetExtendedProperty("bitty_region", magmaId);
             magmaCard.temple = CardTemple.Nature;
             CardManager.Add(CardPrefix, magmaCard);
 
@@ -228,7 +228,7 @@ namespace LanveNex
                 .AddSpecialAbilities(SpecialTriggeredAbility.Ant)
                 .SetStatIcon(SpecialStatIcon.Ants)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_fireant"), Tools.LoadTexture("portrait_fireant_emission"))
-                .SetExtendedProperty("telrorex", magmaId);
+                .SetExtendedProperty("bitty_region", magmaId);
             magmaCard.temple = CardTemple.Nature;
             CardManager.Add(CardPrefix, magmaCard);
 
@@ -237,7 +237,7 @@ namespace LanveNex
                 .AddAbilities(Sigils.GiveBellows.ability)
                 .AddSpecialAbilities(TalkingCardCoal.ability)
                 .AddAppearances(MagmaAppearance, CardAppearanceBehaviour.Appearance.DynamicPortrait)
-                .SetExtendedProperty("telrorex", magmaId);
+                .SetExtendedProperty("bitty_region", magmaId);
                 magmaCard.temple = CardTemple.Nature;
                 magmaCard.animatedPortrait = TalkingCardCoal.Face;
                 magmaCard.onePerDeck = true;
@@ -268,8 +268,8 @@ namespace LanveNex
                 .AddAppearances(InfestedAppearance)
                 .AddTribes(Tribe.Insect)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_broodmother"), Tools.LoadTexture("portrait_broodmother_emission"))
-                 .SetExtendedProperty("telrorex", infestedId)
-                .SetExtendedProperty("cyvevan", true);
+                 .SetExtendedProperty("bitty_region", infestedId)
+                .SetExtendedProperty("bitty_spider", true);
             infestedCard.temple = CardTemple.Nature;
             CardManager.Add(CardPrefix, infestedCard);
 
@@ -278,8 +278,8 @@ namespace LanveNex
                 .AddAppearances(InfestedAppearance)
                 .AddTribes(Tribe.Insect)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_spiderling"), Tools.LoadTexture("portrait_spiderling_emission"))
-                 .SetExtendedProperty("telrorex", infestedId)
-                 .SetExtendedProperty("cyvevan", true);
+                 .SetExtendedProperty("bitty_region", infestedId)
+                 .SetExtendedProperty("bitty_spider", true);
             infestedCard.temple = CardTemple.Nature;
             CardManager.Add(CardPrefix, infestedCard);
 
@@ -289,8 +289,8 @@ namespace LanveNex
                 .AddAppearances(InfestedAppearance)
                 .AddTribes(Tribe.Insect)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_parasiticspider"), Tools.LoadTexture("portrait_parasiticspider_emission"))
-                .SetExtendedProperty("telrorex", infestedId)
-                .SetExtendedProperty("cyvevan", true);
+                .SetExtendedProperty("bitty_region", infestedId)
+                .SetExtendedProperty("bitty_spider", true);
             infestedCard.temple = CardTemple.Nature;
             CardManager.Add(CardPrefix, infestedCard);
 
@@ -311,8 +311,8 @@ namespace LanveNex
                 .AddAppearances(InfestedGlowAppearance)
                 .AddTribes(Tribe.Insect)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_daddylonglegs"), Tools.LoadTexture("portrait_daddylonglegs_emission"))
-                .SetExtendedProperty("telrorex", infestedId)
-                .SetExtendedProperty("cyvevan", true);
+                .SetExtendedProperty("bitty_region", infestedId)
+                .SetExtendedProperty("bitty_spider", true);
             infestedCard.temple = CardTemple.Nature;
             CardManager.Add(CardPrefix, infestedCard);
 
@@ -330,8 +330,8 @@ namespace LanveNex
                 .AddAppearances(InfestedAppearance)
                 .AddTribes(Tribe.Insect, Tribe.Canine)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_test"), Tools.LoadTexture("portrait_test"))
-                 .SetExtendedProperty("telrorex", infestedId)
-                 .SetExtendedProperty("cyvevan", true);
+                 .SetExtendedProperty("bitty_region", infestedId)
+                 .SetExtendedProperty("bitty_spider", true);
                 infestedCard.temple = CardTemple.Nature;
                 CardManager.Add(CardPrefix, infestedCard);
 
@@ -341,7 +341,7 @@ namespace LanveNex
                 .AddAppearances(InfestedAppearance)
                 .AddTribes(Tribe.Hooved)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_nightmare"), Tools.LoadTexture("portrait_nightmare_emission"))
-                 .SetExtendedProperty("telrorex", infestedId);
+                 .SetExtendedProperty("bitty_region", infestedId);
                 infestedCard.temple = CardTemple.Nature;
                 CardManager.Add(CardPrefix, infestedCard);
 
@@ -351,7 +351,7 @@ namespace LanveNex
                 .AddAppearances(InfestedAppearance)
                 .AddTribes(Tribe.Insect)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_giantcentipede"), Tools.LoadTexture("portrait_giantcentipede_emission"))
-                 .SetExtendedProperty("telrorex", infestedId);
+                 .SetExtendedProperty("bitty_region", infestedId);
                 infestedCard.temple = CardTemple.Nature;
                 CardManager.Add(CardPrefix, infestedCard);
 
@@ -395,7 +395,7 @@ namespace LanveNex
                 .AddTribes(Tribe.Hooved)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_elkmage"), Tools.LoadTexture("portrait_elkmage_emission"))
                 .SetPixelPortrait(Tools.LoadTexture("pixelportrait_jalbetor_elksage"))
-                .SetExtendedProperty("telrorex", towerId);
+                .SetExtendedProperty("bitty_region", towerId);
             towerCard.defaultEvolutionName = "Elk Sage";
             towerCard.temple = CardTemple.Nature;
             CardManager.Add(CardPrefix, towerCard);
@@ -406,7 +406,7 @@ namespace LanveNex
                 .AddAppearances(TowerAppearance)
                 .AddTribes(Tribe.Hooved)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_test"), Tools.LoadTexture("portrait_test"))
-                .SetExtendedProperty("telrorex", towerId);
+                .SetExtendedProperty("bitty_region", towerId);
             towerCard.temple = CardTemple.Nature;
             CardManager.Add(CardPrefix, towerCard);
 
@@ -416,7 +416,7 @@ namespace LanveNex
                 .AddAppearances(TowerAppearance)
                 .AddTribes(Tribe.Hooved)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_test"), Tools.LoadTexture("portrait_test"))
-                .SetExtendedProperty("telrorex", towerId);
+                .SetExtendedProperty("bitty_region", towerId);
             towerCard.temple = CardTemple.Nature;
             CardManager.Add(CardPrefix, towerCard);
 
@@ -424,7 +424,7 @@ namespace LanveNex
                 .AddAbilities(Ability.SplitStrike, BittysSigils.Sigils.GiveFleeting.ability)
                 .AddAppearances(TowerAppearance)
                 .SetPortraitAndEmission(Tools.LoadTexture("portrait_test"), Tools.LoadTexture("portrait_test"))
-                .SetExtendedProperty("telrorex", towerId);
+                .SetExtendedProperty("bitty_region", towerId);
             towerCard.temple = CardTemple.Nature;
             CardManager.Add(CardPrefix, towerCard);
 
@@ -435,7 +435,7 @@ namespace LanveNex
         public static void AddArachnidTribeToCards()
         {
             List<CardInfo> spiders = new List<CardInfo>();
-            spiders = ScriptableObjectLoader<CardInfo>.AllData.FindAll(x => x.GetExtendedPropertyAsBool("cyvevan") == true); // Finds all spider cards
+            spiders = ScriptableObjectLoader<CardInfo>.AllData.FindAll(x => x.GetExtendedPropertyAsBool("bitty_spider") == true); // Finds all spider cards
 
             foreach (CardInfo card in spiders)
             {
@@ -451,7 +451,7 @@ namespace LanveNex
 
             if (region > 0)
             {
-                cards = ScriptableObjectLoader<CardInfo>.AllData.FindAll(x => x.GetExtendedPropertyAsInt("telrorex") == region && x.temple == CardTemple.Nature && DiskCardGame.ConceptProgressionTree.Tree.CardUnlocked(x));
+                cards = ScriptableObjectLoader<CardInfo>.AllData.FindAll(x => x.GetExtendedPropertyAsInt("bitty_region") == region && x.temple == CardTemple.Nature && DiskCardGame.ConceptProgressionTree.Tree.CardUnlocked(x));
                 if (talkingCards) cards.AddRange(GetAllTalkingCards().FindAll(x => !cards.Contains(x)));
                 return cards;
             }
@@ -460,17 +460,17 @@ namespace LanveNex
 
         public static List<CardInfo> GetAllMagmaCards()
         {
-            return ScriptableObjectLoader<CardInfo>.AllData.FindAll(x => x.GetExtendedPropertyAsInt("telrorex") == magmaId && x.temple == CardTemple.Nature && DiskCardGame.ConceptProgressionTree.Tree.CardUnlocked(x));
+            return ScriptableObjectLoader<CardInfo>.AllData.FindAll(x => x.GetExtendedPropertyAsInt("bitty_region") == magmaId && x.temple == CardTemple.Nature && DiskCardGame.ConceptProgressionTree.Tree.CardUnlocked(x));
         } // Gets a list of all cards belonging to the Magma region.
 
         public static List<CardInfo> GetAllInfestedCards()
         {
-            return ScriptableObjectLoader<CardInfo>.AllData.FindAll(x => x.GetExtendedPropertyAsInt("telrorex") == infestedId && x.temple == CardTemple.Nature && DiskCardGame.ConceptProgressionTree.Tree.CardUnlocked(x));
+            return ScriptableObjectLoader<CardInfo>.AllData.FindAll(x => x.GetExtendedPropertyAsInt("bitty_region") == infestedId && x.temple == CardTemple.Nature && DiskCardGame.ConceptProgressionTree.Tree.CardUnlocked(x));
         } // Gets a list of all cards belonging to the Infested region.
 
         public static List<CardInfo> GetAllTowerCards()
         {
-            return ScriptableObjectLoader<CardInfo>.AllData.FindAll(x => x.GetExtendedPropertyAsInt("telrorex") == towerId && x.temple == CardTemple.Nature && DiskCardGame.ConceptProgressionTree.Tree.CardUnlocked(x));
+            return ScriptableObjectLoader<CardInfo>.AllData.FindAll(x => x.GetExtendedPropertyAsInt("bitty_region") == towerId && x.temple == CardTemple.Nature && DiskCardGame.ConceptProgressionTree.Tree.CardUnlocked(x));
         } // Gets a list of all cards belonging to the Tower region.
 
         public static List<CardInfo> GetAllTalkingCards()
