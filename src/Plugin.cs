@@ -37,12 +37,12 @@ public class Plugin : BaseUnityPlugin
     public static BossBattleNodeData magmaBossNode;
     public static string MagmaBossBattleSequencer;
     public static Opponent.Type MagmaBoss;
-    public static StoryEvent MagmaDefated;
+    public static StoryEvent MagmaDefeated;
     // Spider Boss
     public static BossBattleNodeData spiderBossNode;
     public static string SpiderBossBattleSequencer;
     public static Opponent.Type SpiderBoss;
-    public static StoryEvent SpiderDefated;
+    public static StoryEvent SpiderDefeated;
 
     void Awake()
     {

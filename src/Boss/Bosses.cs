@@ -35,7 +35,7 @@ namespace LanveNex
         {
             public static readonly SpecialSequenceManager.FullSpecialSequencer FullSequencer = SpecialSequenceManager.Add(Plugin.PluginGuid, nameof(MagmaBossSpecialBattleSequencer), typeof(MagmaBossSpecialBattleSequencer));
             public override Opponent.Type BossType => Plugin.MagmaBoss;
-            public override StoryEvent DefeatedStoryEvent => Plugin.MagmaDefated;
+            public override StoryEvent DefeatedStoryEvent => Plugin.MagmaDefeated;
 
             public override EncounterData BuildCustomEncounter(CardBattleNodeData nodeData)
             {
@@ -261,7 +261,7 @@ namespace LanveNex
         {
             public static readonly SpecialSequenceManager.FullSpecialSequencer FullSequencer = SpecialSequenceManager.Add(Plugin.PluginGuid, nameof(SpiderBossSpecialBattleSequencer), typeof(SpiderBossSpecialBattleSequencer));
             public override Opponent.Type BossType => Plugin.SpiderBoss;
-            public override StoryEvent DefeatedStoryEvent => Plugin.SpiderDefated;
+            public override StoryEvent DefeatedStoryEvent => Plugin.SpiderDefeated;
 
             private bool bittenOnce = false;
 
