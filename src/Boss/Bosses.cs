@@ -185,8 +185,7 @@ namespace LanveNex
                     LeshyAnimationController.Instance.SetEyesAnimated(true);
                 }
 
-                var _opponentOpenSlots = BoardManager.Instance.GetOpponentOpenSlots(null);
-                foreach (CardSlot slot in _opponentOpenSlots)
+                foreach (CardSlot slot in BoardManager.Instance.GetOpponentOpenSlots(null))
                 {
                     yield return BoardManager.Instance.CreateCardInSlot(CardLoader.GetCardByName("dordeBex_Coal Pile"), slot, 0.1f, true);
                 }
@@ -234,7 +233,7 @@ namespace LanveNex
                 LeshyAnimationController.Instance.RightArm.SetTrigger("prospector_strike");
                 yield return new WaitForSeconds(0.5f);
                 ViewManager.Instance.SwitchToView(View.OpponentQueue, false, true);
-                Vector3 offset = new Vector3((float)(3 - slot.Index) * -1.4f, 0f, slot.IsPlayerSlot ? 0f : 2f);
+                Vector3 offset = new Vector3((3 - slot.Index) * -1.4f, 0f, slot.IsPlayerSlot ? 0f : 2f);
                 LeshyAnimationController.Instance.RightArm.OffsetPosition(offset, 0.2f);
                 yield return new WaitForSeconds(0.25f);
                 AudioController.Instance.PlaySound3D("metal_object_hit#1", MixerGroup.TableObjectsSFX, slot.transform.position, 1f, 0f, new AudioParams.Pitch(AudioParams.Pitch.Variation.Small), null, null, null, false);
@@ -640,14 +639,6 @@ namespace LanveNex
             EncounterManager.Add(bossData);
 
 
-
-
-            tribes = new List<Tribe>();
-            cardPool = new List<CardInfo>();
-            bossBlueprints = new List<List<EncounterBlueprintData.CardBlueprint>>();
-            requirements = new List<Ability>();
-            blockable = true;
-            bossData = new EncounterBlueprintData();
 
 
             tribes = new List<Tribe>() { Tribe.Insect };

@@ -434,8 +434,7 @@ namespace LanveNex
 
         public static void AddArachnidTribeToCards()
         {
-            List<CardInfo> spiders = new List<CardInfo>();
-            spiders = ScriptableObjectLoader<CardInfo>.AllData.FindAll(x => x.GetExtendedPropertyAsBool("bitty_spider") == true); // Finds all spider cards
+            List<CardInfo> spiders = ScriptableObjectLoader<CardInfo>.AllData.FindAll(x => x.GetExtendedPropertyAsBool("bitty_spider") == true); // Finds all spider cards
 
             foreach (CardInfo card in spiders)
             {

@@ -20,22 +20,22 @@ namespace LanveNex
     {
         public static void AddAllEncounters()
         {
-            Plugin.Log.LogInfo(("Adding Encounters"));
+            Plugin.Log.LogInfo("Adding Encounters");
 
             Magma.AddEncounter();
-            Plugin.Log.LogInfo(("Magma Encounters Loaded!"));
+            Plugin.Log.LogInfo("Magma Encounters Loaded!");
             
             Infested.AddEncounter();
-            Plugin.Log.LogInfo(("Infested Encounters Loaded!"));
+            Plugin.Log.LogInfo("Infested Encounters Loaded!");
         }
 
         public static void AddAllRegions()
         {
             Magma.AddRegion();
-            Plugin.Log.LogInfo(("Magma Region Loaded!"));
+            Plugin.Log.LogInfo("Magma Region Loaded!");
 
             Infested.AddRegion();
-            Plugin.Log.LogInfo(("Infested Region Loaded!"));
+            Plugin.Log.LogInfo("Infested Region Loaded!");
         }
 
         public class Magma

@@ -74,8 +74,7 @@ namespace LanveNex
             {
                 if (Card.Info.GetExtendedPropertyAsInt("bitty_doomclock") is int i && i > 0)
                 {
-                    int value = Math.Max(Math.Min(Card.Info.GetExtendedPropertyAsInt("bitty_doomclock") ?? 0, 8) - turnsPassed, 0);
-                    return value;
+                    return Math.Max(Math.Min(Card.Info.GetExtendedPropertyAsInt("bitty_doomclock") ?? 0, MAXTURNS) - turnsPassed, 0);
                 }
 
                 return 0;
