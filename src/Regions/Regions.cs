@@ -53,21 +53,21 @@ namespace LanveNex
                 NormalCards.AddRange(Cards.GetAllMagmaCards());
                 NormalCards.RemoveAll((CardInfo x) => x.PowerLevel > 2);
 
-                CardInfo Rep2Sal = CardLoader.GetCardByName("dordeBex_Salamander");
-                Rep2Sal.mods.Add(new CardModificationInfo(Ability.SplitStrike) { fromCardMerge = true });
+                CardInfo SplitStrikeSalamander = CardLoader.GetCardByName("dordeBex_Salamander");
+                SplitStrikeSalamander.mods.Add(new CardModificationInfo(Ability.SplitStrike) { fromCardMerge = true });
 
                 List<List<EncounterBlueprintData.CardBlueprint>> BossCards = new List<List<EncounterBlueprintData.CardBlueprint>>()
                 {
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
                         new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Turtle Rock"), minDifficulty = 9},
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Drake"), minDifficulty = 0, maxDifficulty = 8, difficultyReplace = true,  difficultyReq = 4, replacement = Rep2Sal},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Drake"), minDifficulty = 0, maxDifficulty = 8, difficultyReplace = true,  difficultyReq = 4, replacement = SplitStrikeSalamander},
                         new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("Mole"),difficultyReq = 14, difficultyReplace = true, replacement = CardLoader.GetCardByName("MoleMan")},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
                         new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Drake"), minDifficulty = 9},
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Salamander"), maxDifficulty = 8, difficultyReplace = true,  difficultyReq = 4, replacement = Rep2Sal},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Salamander"), maxDifficulty = 8, difficultyReplace = true,  difficultyReq = 4, replacement = SplitStrikeSalamander},
                         new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Fire Flamingo"), minDifficulty = 11, randomReplaceChance = 33},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>()
@@ -98,11 +98,11 @@ namespace LanveNex
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
                         new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Drake")},
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Salamander"), minDifficulty = 8, difficultyReplace = true,  difficultyReq = 14, replacement = Rep2Sal},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Salamander"), minDifficulty = 8, difficultyReplace = true,  difficultyReq = 14, replacement = SplitStrikeSalamander},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {
-                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Salamander"), randomReplaceChance = 25 , difficultyReplace = true,  difficultyReq = 8, replacement = Rep2Sal},
+                        new EncounterBlueprintData.CardBlueprint(){card = CardLoader.GetCardByName("dordeBex_Salamander"), randomReplaceChance = 25 , difficultyReplace = true,  difficultyReq = 8, replacement = SplitStrikeSalamander},
                     },
                     new List<EncounterBlueprintData.CardBlueprint>()
                     {

@@ -37,21 +37,21 @@ namespace LanveNex
 
                 target.Anim.PlayTransformAnimation();
 
-                CardModificationInfo cardModificationInfo = new CardModificationInfo();
-                cardModificationInfo.negateAbilities = new List<Ability>();
+                CardModificationInfo mod = new CardModificationInfo();
+                mod.negateAbilities = new List<Ability>();
 
-                foreach (CardModificationInfo cardModificationInfo2 in target.TemporaryMods)
+                foreach (CardModificationInfo temporaryMod in target.TemporaryMods)
                 {
-                    cardModificationInfo.negateAbilities.AddRange(cardModificationInfo2.abilities);
+                    mod.negateAbilities.AddRange(temporaryMod.abilities);
                 }
 
-                cardModificationInfo.negateAbilities.AddRange(target.Info.Abilities);
-                cardModificationInfo.negateAbilities.Remove(Sigils.GiveSpiderInside.ability);
-                cardModificationInfo.abilities.Add(Sigils.GiveSpiderInside.ability);
-                cardModificationInfo.fromCardMerge = true;
-                cardModificationInfo.singletonId = "bitty_parasitized";
+                mod.negateAbilities.AddRange(target.Info.Abilities);
+                mod.negateAbilities.Remove(Sigils.GiveSpiderInside.ability);
+                mod.abilities.Add(Sigils.GiveSpiderInside.ability);
+                mod.fromCardMerge = true;
+                mod.singletonId = "bitty_parasitized";
 
-                target.AddTemporaryMod(cardModificationInfo);
+                target.AddTemporaryMod(mod);
 
                 if(!CardDisplayer3D.EmissionEnabledForCard(target.renderInfo, target))
                 {
