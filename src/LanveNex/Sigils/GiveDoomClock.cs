@@ -74,7 +74,7 @@ namespace LanveNex
             {
                 if (Card.Info.GetExtendedPropertyAsInt("bitty_doomclock") is int i && i > 0)
                 {
-                    return Math.Max(Math.Min(Card.Info.GetExtendedPropertyAsInt("bitty_doomclock") ?? 0, MAXTURNS) - turnsPassed, 0);
+                    return Math.Max(Math.Min(i, MAXTURNS) - turnsPassed, 0);
                 }
 
                 return 0;
